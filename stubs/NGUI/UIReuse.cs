@@ -1,0 +1,52 @@
+// Replaces the NGUI add-on "reuse scroll view": IReuseCellData, UIReuseScrollViewCell and UIReuseGrid, written from the game's calls.
+using System.Collections.Generic;
+using UnityEngine;
+
+public interface IReuseCellData
+{
+    int Index { get; set; }
+}
+
+public abstract class UIReuseScrollViewCell : MonoBehaviour
+{
+    public abstract void UpdateData(IReuseCellData CellData);
+}
+
+/// Holds the items; UpdateAllCellData makes one cell per item (a child copy of m_CellPrefab named
+/// <prefab name><index>, or what the InitData delegate returns) and passes each cell its item.
+public class UIReuseGrid : UIWidgetContainer
+{
+    public GameObject m_CellPrefab;
+
+    System.Func<GameObject> m_CreateCell;
+    List<IReuseCellData> m_Datas = new List<IReuseCellData>();
+    List<UIReuseScrollViewCell> m_Cells = new List<UIReuseScrollViewCell>();
+
+    public void InitData(System.Func<GameObject> createCell = null)
+    {
+        m_CreateCell = createCell;
+        m_Datas.Clear();
+    }
+
+    public void AddItem(IReuseCellData data, bool update = false)
+    {
+        data.Index = m_Datas.Count;
+        m_Datas.Add(data);
+        if (update)
+            UpdateAllCellData();
+    }
+
+    public void UpdateAllCellData()
+    {
+        for (int i = 0; i < m_Datas.Count; ++i)
+        {
+            if (i == m_Cells.Count)
+            {
+                GameObject go = m_CreateCell != null ? m_CreateCell() : NGUITools.AddChild(gameObject, m_CellPrefab);
+                go.name += i;
+                m_Cells.Add(go.GetComponent<UIReuseScrollViewCell>());
+            }
+            m_Cells[i].UpdateData(m_Datas[i]);
+        }
+    }
+}

@@ -242,11 +242,11 @@ public abstract class CBaseIcon : MonoBehaviour
         if (!AtlasFileList.HasValue)
             return;
 
-        switch ((ESpriteType)AtlasFileList.Value.Type)
+        switch ((ERESOURCE_TEX_PATH)AtlasFileList.Value.Type)
         {
-            // Unknown atlas types are handled as UI_WIDGET.
+            // Unknown atlas types are handled as UI_ATLAS.
             default:
-            case ESpriteType.UI_WIDGET:
+            case ERESOURCE_TEX_PATH.UI_ATLAS:
                 {
                     if (m_Background == null)
                     {
@@ -265,7 +265,7 @@ public abstract class CBaseIcon : MonoBehaviour
                 GameObjectActive(m_Background, true);
                 break;
 
-            case ESpriteType.UI_SPRITE_2D:
+            case ERESOURCE_TEX_PATH.SPRITE:
                 {
                     if (m_Background_2D == null)
                     {
@@ -402,7 +402,7 @@ public abstract class CBaseIcon : MonoBehaviour
             return false;
         }
 
-        if (AtlasFileList.Value.Type != (int)ESpriteType.UI_WIDGET)
+        if (AtlasFileList.Value.Type != (int)ERESOURCE_TEX_PATH.UI_ATLAS)
         {
             return false;
         }

@@ -54,7 +54,7 @@ public class CCloudServiceManager : MonoBehaviour {
     }
 
     // 게임 데이터 저장
-    public void SaveData(string saveData) {
+    public void SaveData(string saveData, string saveDataThemaStep) {
 
         // 로그인 확인
         if(Global.GameServiceMgr.IsAuthenticated == false) {
@@ -62,6 +62,7 @@ public class CCloudServiceManager : MonoBehaviour {
         }
 
         NPBinding.CloudServices.SetString(UserDataManager.SaveKeyNameCloud, saveData);
+        NPBinding.CloudServices.SetString(UserDataManager.SaveKeyNameThemaStepCloud, saveDataThemaStep);
     }
 
     // 게임 데이터 가져오기
@@ -101,7 +102,7 @@ public class CCloudServiceManager : MonoBehaviour {
                 ChangNewData(_changedKeys, true, false);
 
                 // 다른 계정으로 로그인해서 동기화옵션창 닫음
-                COptionWindow optionWindow = Global.WindowMgr.GetActiveWindow<COptionWindow>(EWINDOW_ID.WINDOW_OPTION);
+                COptionWindow optionWindow = Global.WindowMgr.GetActiveWindow<COptionWindow>(EWINDOW_ID.EW_OPTION_WINDOW);
                 if (optionWindow.IsActive() == true) {
                     optionWindow.CloseSyncCloud();
                 }
@@ -160,7 +161,7 @@ public class CCloudServiceManager : MonoBehaviour {
                 }
             }
 
-            Global.WindowMgr.UpdateCloudServiceFromWindowUI();
+            Global.WindowMgr.UpdateCloudServiceFromWindowUI(false);
             Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(215u), EMSG_BOX_STYLE.EMSGBOX_STYLE_OK);
         }
     }

@@ -203,7 +203,7 @@ public class CGameManager : MonoBehaviour
     {
         // Background music keeps playing when leaving the title scene; sound effects are always
         // stopped.
-        if (Global.SceneMgr.CurrentFieldID != EMAP.TITLE)
+        if (Global.SceneMgr.CurrentFieldID != EMAP.STARTING)
         {
             Global.SoundAction.StopBGM();
         }

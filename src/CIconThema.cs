@@ -60,7 +60,7 @@ public class CIconThema : MonoBehaviour {
 	}
 
 	public void OnSelectBtn(){
-		CThemaMissionWindow window = Global.WindowMgr.GetActiveWindow<CThemaMissionWindow> (EWINDOW_ID.WINDOW_THEMA);
+		CThemaMissionWindow window = Global.WindowMgr.GetActiveWindow<CThemaMissionWindow> (EWINDOW_ID.WINDOW_ID_THEMA_MISSION);
 		window.AttachThemaObject (ThemaObjectId);
 	}
 }

@@ -91,7 +91,7 @@ public class COptionWindow : CWindow
 	{
 		Global.PanMgr.swipeDector.enabled = true;
 		Global.WindowMgr.HideWindow(EWINDOW_ID.EW_OPTION_WINDOW);
-		Global.WindowMgr.ShowWindow(EWINDOW_ID.EW_MAINMENU_WINDOW, true);
+		Global.WindowMgr.ShowPlayGameWindow();
 	}
 	
 	public void OnSoundOnOff()

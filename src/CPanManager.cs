@@ -904,7 +904,7 @@ public class CPanManager : MonoBehaviour
                     if (pans[y][x].numTableIdx > -1)
                     {
                         // 잠금 아이템은 아예 바꿀 수 없다
-                        if (pans[y][x].numTableIdx != 11)
+                        if (pans[y][x].numTableIdx != GlobalValue.clearNumIndex)
                         {
                             // Pieces at the top level get model mode, like locked ones.
                             if (pans[y][x].numTableIdx != topTableIndex)

@@ -179,7 +179,7 @@ public class CPlayGameWindow : CWindow
     // Swipes are turned off before this window is hidden, so board input cannot act behind the
     // option window.
     Global.PanMgr.swipeDector.enabled = false;
-    Global.WindowMgr.ShowWindow(EWINDOW_ID.OPTION, true);
+    Global.WindowMgr.ShowWindow(EWINDOW_ID.EW_OPTION_WINDOW, true);
     Global.WindowMgr.HideWindow(EWINDOW_ID.PLAY_GAME);
 
     // The service panel is closed when leaving, so it is hidden when the window comes back.

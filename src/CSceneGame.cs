@@ -27,7 +27,7 @@ public class CSceneGame : CSceneBase
 
     private void InitPreloadDynamicPoolMgr()
     {
-        if(Global.SceneMgr.CurrentFieldID == EMAP.STAGE)
+        if(Global.SceneMgr.CurrentFieldID == EMAP.PLAY_BATTLE)
         {
             // Preloads the pools for the theme chosen in the save data. Both branches finish
             // through CompleteMapInformation, which fires the end callback.

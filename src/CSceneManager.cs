@@ -65,7 +65,7 @@ public class CSceneManager : MonoBehaviour
 
     public bool IsGameScene()
     {
-        return CurrentFieldID.Equals(EMAP.STAGE) ? true : false;
+        return CurrentFieldID.Equals(EMAP.PLAY_BATTLE) ? true : false;
     }
     #region Scene
     public enum TrasitionType
@@ -129,7 +129,11 @@ public class CSceneManager : MonoBehaviour
         // Loads the loading scene first so the old scene is replaced before the target scene
         // streams in.
         yield return SceneManager.LoadSceneAsync("loading");
+        yield return Co_LoadScene(SceneName);
+    }
 
+    private IEnumerator Co_LoadScene(string SceneName)
+    {
         AsyncOperation async = SceneManager.LoadSceneAsync(SceneName);
         while (!async.isDone)
         {
@@ -143,7 +147,7 @@ public class CSceneManager : MonoBehaviour
         CurSceneBase.Init();
 
         // This must happen before CompleteLoadLevel, because CSceneGame checks CurrentFieldID for
-        // STAGE there.
+        // PLAY_BATTLE there.
         CurrentFieldID = LoadingFieldID;
         LoadingFieldID = EMAP.NONE;
 
@@ -410,7 +414,7 @@ public class CSceneManager : MonoBehaviour
         EMAP Check = Global.SceneMgr.CurrentFieldID;
         switch (Check)
         {
-            case EMAP.STAGE:              
+            case EMAP.PLAY_BATTLE:              
                 break;
             default:
                 Debug.LogError("Out of Range");

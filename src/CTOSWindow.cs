@@ -18,7 +18,7 @@ public class CTOSWindow : CWindow
         {
             PlayerPrefs.SetInt(tosName, 1);
             PlayerPrefs.Save();
-            Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.TOS);
+            Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.WINDOW_PRIVACY);
         } 
     }
 }

@@ -174,7 +174,7 @@ public class CThemaStepWindow : CWindow
         }
         
         Global.PanMgr.swipeDector.enabled = true;
-        Global.WindowMgr.HideWindow(EWINDOW_ID.THEMPAN_STEP);
-        Global.WindowMgr.ShowWindow(EWINDOW_ID.TitleWindow2, true);
+        Global.WindowMgr.HideWindow(EWINDOW_ID.THEMA_STEP);
+        Global.WindowMgr.ShowPlayGameWindow();
     }
 }

@@ -710,8 +710,8 @@ public class CWindowManager
     /// id-based lookup and destroy methods cannot reach it.
     /// </summary>
     public CMsgBox CreateMsgBox(string BoxText, EMSG_BOX_STYLE BoxStyle,
-                                CWindow Parent,
-                                MsgBoxEvent BoxEvent)
+                                CWindow Parent = null,
+                                MsgBoxEvent BoxEvent = null)
     {
         GameObject MsgBox_Prefab = m_WindowRoot.m_MsgBox_Prefab;
 
@@ -820,7 +820,7 @@ public class CWindowManager
         Debug.LogWarning("Prefab == null");
         return null;
     }
-	public CMsgBoxCash CreateMsgBoxCash(string BoxText, CMsgBoxCash.ECASH_TYPE cashType, int value, MsgBoxEvent BoxEvent)
+	public CMsgBoxCash CreateMsgBoxCash(string BoxText, CMsgBoxCash.ECASH_TYPE cashType, int value, MsgBoxEvent BoxEvent = null)
 	{
 		GameObject MsgBoxCash_Prefab = m_WindowRoot.m_MsgBoxCash;
 
@@ -1006,10 +1006,10 @@ public class CWindowManager
         }
 
 
-        CThemaMissionWindow missionWin = GetActiveWindow<CThemaMissionWindow>(EWINDOW_ID.ID_THEMA_MISSION);
+        CThemaMissionWindow missionWin = GetActiveWindow<CThemaMissionWindow>(EWINDOW_ID.WINDOW_ID_THEMA_MISSION);
 
         if (null != missionWin)
-            missionWin.LoadThemaPan(isUpdateFormCloudService: true);
+            missionWin.LoadThemaPan(true);
    
 
         CCollectionWindow colWin = GetActiveWindow<CCollectionWindow>(EWINDOW_ID.ID_COLLECTION);

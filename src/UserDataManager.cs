@@ -390,7 +390,7 @@ public class UserSaveData
         if( CollectThemaObject[themaIdx].Count == GlobalValue.ThemaMissionObjectMax )
         {
             int RewardId = 10 + themaIdx;
-            CThemaMissionWindow win = Global.WindowMgr.GetActiveWindow<CThemaMissionWindow>(EWINDOW_ID.THEMA_MISSION_WINDOW);
+            CThemaMissionWindow win = Global.WindowMgr.GetActiveWindow<CThemaMissionWindow>(EWINDOW_ID.WINDOW_ID_THEMA_MISSION);
             if( null != win )
             {
                 win.LoadThemaPan(true);
@@ -702,7 +702,7 @@ public class UserDataManager
         PlayerPrefs.Save();
 
         // 클라우드에 저장
-        Global.CloudServiceMgr.SaveData(encryptStringUserData);
+        Global.CloudServiceMgr.SaveData(encryptStringUserData, encryptStringThemaStep);
 
     }
 

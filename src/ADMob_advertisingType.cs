@@ -1,0 +1,7 @@
+public enum ADMob_advertisingType
+{
+    banner_bottom,
+    banner_quit,
+    interstitial,
+    video,
+}

@@ -1,0 +1,6 @@
+public enum ECAMERA_ORBIT_RUN_TYPE
+{
+    DEF_Editor,
+    MMORPG_WOW,
+    RotateInfinityZoom,
+}

@@ -1,0 +1,5 @@
+public enum EDETECTOR_MODE
+{
+    Click,
+    Swipe,
+}

@@ -1,0 +1,5 @@
+[System.Flags]
+public enum EEDITOR_MODE
+{
+    None = 0,
+}

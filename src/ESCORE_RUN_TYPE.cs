@@ -1,0 +1,4 @@
+public enum ESCORE_RUN_TYPE
+{
+    DEF = 0,
+}

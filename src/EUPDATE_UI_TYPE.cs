@@ -1,0 +1,6 @@
+public enum EUPDATE_UI_TYPE
+{
+    None,
+    UpDataCoin,
+    UpDataItem,
+}

@@ -1,0 +1,52 @@
+/// <summary>
+/// Ids sit inside the open ranges CWindowManager loads by (A-E); ID_RESS_L1 and above are display
+/// stack tags only. Other names of one window are aliases at the end (the window map hashes by value).
+/// </summary>
+public enum EWINDOW_ID
+{
+    ID_NONE = 0,
+    ID_LOADING,
+
+    ID_SELECTMAP_START,
+    ID_MAINANI_START,
+
+    ID_PRACTICL_START,
+    WINDOW_ID_PLAY_GAME,
+    WINDOW_ID_THEMA,
+    EW_MAINMENU_WINDOW,
+    EW_OPTION_WINDOW,
+    THEMA_STEP,
+    WINDOW_ID_THEMA_MISSION,
+    WINDOW_ID_SHOP,
+    ID_COLLECTION,
+    ID_GACHA_EFFECT_START,
+    ID_INGAME,
+
+    ID_BLACK_SCREEN,
+    ID_MSGBOX_FADE_OUT,
+
+    ID_POPUP_START,
+    WINDOW_PRIVACY,
+    ID_POPUP_END,
+
+    ID_MSGBOX_DEF,
+    ID_MSGBOX_CREATE,
+
+    ID_RESS_L1,
+    ID_RESS_L2,
+    WINDOW_MSGBOX_CUSTOM,
+    ID_RESS_L14,
+
+    ID_MAIN_GAME = WINDOW_ID_PLAY_GAME,
+    PlayGame = WINDOW_ID_PLAY_GAME,
+    PLAY_GAME = WINDOW_ID_PLAY_GAME,
+    PLAY_GAME_WINDOW = WINDOW_ID_PLAY_GAME,
+    WINDOW_ID_PALY_GAME = WINDOW_ID_PLAY_GAME,
+    EW_PLAYGAME_WINDOW = WINDOW_ID_PLAY_GAME,
+    ID_THEMA_THEAM = WINDOW_ID_THEMA,
+    THEMA_WINDOW = WINDOW_ID_THEMA,
+    TOP = WINDOW_ID_THEMA,
+    ID_MAIN_MENU = EW_MAINMENU_WINDOW,
+    WINDOW_MAIN = EW_MAINMENU_WINDOW,
+    BOTTOM = EW_MAINMENU_WINDOW,
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Answer of a message box: true for yes/OK, false for no/back/timeout.
+/// </summary>
+public delegate void MsgBoxEvent(bool bYes);

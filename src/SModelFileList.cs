@@ -1,0 +1,8 @@
+/// <summary>
+/// A MODEL_LIST row.
+/// </summary>
+public struct SModelFileList
+{
+    public uint Id;
+    public string FileName;
+}

@@ -1,0 +1,4 @@
+public struct SwipeData
+{
+    public SwipeDirection Direction;
+}

@@ -1151,8 +1151,8 @@ public class CPanSaveDataMgr
             return false;
         }
 
-        // Unreadable or rejected data falls back to a fresh CPanSaveData, but the method still
-        // returns true. The caller then takes the load path, not the new-game path.
+        // Unreadable or rejected data falls back to a fresh CPanSaveData and reports no save, so
+        // the caller starts a new game.
         try
         {
             BinaryFormatter bf = new BinaryFormatter();
@@ -1165,6 +1165,7 @@ public class CPanSaveDataMgr
             Debug.LogFormat("LoadData... {0}", e.Message);
             mPanSaveData = new CPanSaveData();
             mPanSaveData.mScore = 0;
+            return false;
         }
         return true;
     }

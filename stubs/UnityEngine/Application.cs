@@ -7,10 +7,6 @@ namespace UnityEngine
     {
         public static float time { get { return (float)UnityHost.s_Time; } }
         public static float deltaTime { get { return UnityHost.FrameTime; } }
-        public static float unscaledTime { get { return (float)UnityHost.s_Time; } }
-        public static float unscaledDeltaTime { get { return UnityHost.FrameTime; } }
-        public static float realtimeSinceStartup { get { return (float)UnityHost.s_Time; } }
-        public static int frameCount { get { return UnityHost.s_FrameCount; } }
     }
 
     public static class Debug
@@ -31,7 +27,6 @@ namespace UnityEngine
     public static class Application
     {
         public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static RuntimePlatform platform = RuntimePlatform.Android;
         public static int targetFrameRate = -1;
 
         public static void Quit() { UnityHost.QuitRequested = true; }
@@ -75,6 +70,5 @@ namespace UnityEngine
         static int s_Level = 0;
 
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_Level = index; }
-        public static int GetQualityLevel() { return s_Level; }
     }
 }

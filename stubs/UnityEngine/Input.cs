@@ -41,13 +41,10 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_KeysDown.Contains(key); }
 
         public static Vector3 mousePosition { get { return s_MousePosition; } }
-        public static bool GetMouseButton(int button) { return button == 0 && s_Pressed; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
 
-        public static int touchCount { get { return 0; } }
     }
 }

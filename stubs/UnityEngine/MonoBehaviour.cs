@@ -35,7 +35,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { UnityHost.StopCoroutines(this, co => co.m_Name == methodName); }
         public void StopCoroutine(IEnumerator routine) { UnityHost.StopCoroutines(this, co => co.m_Routine == routine); }
         public void StopCoroutine(Coroutine routine) { UnityHost.StopCoroutines(this, co => co == routine); }
-        public void StopAllCoroutines() { UnityHost.StopCoroutines(this, co => true); }
     }
 
     public class YieldInstruction { }
@@ -64,8 +63,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     public class ResourceRequest : AsyncOperation

@@ -18,7 +18,6 @@ namespace UnityEngine
             set { Component c = this as Component; if ((object)c != null && (object)c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() { return m_InstanceId; }
 
         static bool IsAlive(Object o) { return (object)o != null && !o.m_Destroyed; }
 
@@ -48,7 +47,6 @@ namespace UnityEngine
         // Deferred to the end of the frame (UnityHost.Step), then OnDisable/OnDestroy, children too.
         public static void Destroy(Object obj) { UnityHost.DestroyLater(obj); }
         public static void Destroy(Object obj, float t) { UnityHost.DestroyLater(obj); }
-        public static void DestroyImmediate(Object obj) { UnityHost.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {

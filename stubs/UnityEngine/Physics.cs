@@ -5,14 +5,10 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         [SerializeField] bool m_Orthographic = true;
-        [SerializeField] float m_OrthographicSize = 5f;
-        [SerializeField] int m_CullingMask = -1;
         [SerializeField] float m_Depth;
         [SerializeField] Color m_BackgroundColor = Color.black;
 
         public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
-        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-        public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
         public float depth { get { return m_Depth; } set { m_Depth = value; } }
         public Color backgroundColor { get { return m_BackgroundColor; } set { m_BackgroundColor = value; } }
 
@@ -49,7 +45,6 @@ namespace UnityEngine
 
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
 
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     public struct RaycastHit

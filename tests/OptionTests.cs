@@ -123,6 +123,7 @@ public class OptionTests
         game.Command("resume");
         string cloud = NPBinding.CloudServices.GetString(UserDataManager.SaveKeyNameCloud);
         Assert.Equal(777, ShopTests.Decode(cloud).Coin);
+        Assert.NotEmpty(NPBinding.CloudServices.GetString(UserDataManager.SaveKeyNameThemaStepCloud));
 
         Global.userDataMgr.userSaveData.Coin = 5;
         NPBinding.CloudServices.ChangeValueExternally(UserDataManager.SaveKeyNameCloud, cloud);

@@ -88,7 +88,7 @@ public class TweenAlpha : UITweener
 
     protected override void OnUpdate(float factor)
     {
-        value = from + (to - from) * factor;
+        value = Mathf.Lerp(from, to, factor);
         UIWidget widget = GetComponent<UIWidget>();
         if (widget != null)
             widget.alpha = value;
@@ -104,8 +104,7 @@ public class TweenColor : UITweener
 
     protected override void OnUpdate(float factor)
     {
-        value = new Color(from.r + (to.r - from.r) * factor, from.g + (to.g - from.g) * factor,
-            from.b + (to.b - from.b) * factor, from.a + (to.a - from.a) * factor);
+        value = Color.Lerp(from, to, factor);
         UIWidget widget = GetComponent<UIWidget>();
         if (widget != null)
             widget.color = value;

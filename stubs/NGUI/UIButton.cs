@@ -26,7 +26,7 @@ public class EventDelegate
     }
 }
 
-public class UIButtonColor : UIWidgetContainer
+public class UIButtonColor : MonoBehaviour
 {
     public enum State
     {
@@ -74,7 +74,7 @@ public class UIButton : UIButtonColor
 }
 
 /// OnClick flips value and fires onChange.
-public class UIToggle : UIWidgetContainer
+public class UIToggle : MonoBehaviour
 {
     public bool value;
     public List<EventDelegate> onChange = new List<EventDelegate>();

@@ -14,7 +14,7 @@ public abstract class UIReuseScrollViewCell : MonoBehaviour
 
 /// Holds the items; UpdateAllCellData makes one cell per item (a child copy of m_CellPrefab named
 /// <prefab name><index>, or what the InitData delegate returns) and passes each cell its item.
-public class UIReuseGrid : UIWidgetContainer
+public class UIReuseGrid : MonoBehaviour
 {
     public GameObject m_CellPrefab;
 

@@ -2,11 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIRect : MonoBehaviour
-{
-}
-
-public class UIWidget : UIRect
+public class UIWidget : MonoBehaviour
 {
     public enum Pivot
     {
@@ -37,11 +33,7 @@ public class UIWidget : UIRect
     }
 }
 
-public class UIBasicSprite : UIWidget
-{
-}
-
-public class UISprite : UIBasicSprite
+public class UISprite : UIWidget
 {
     public UIAtlas atlas;
     public string spriteName;
@@ -53,7 +45,7 @@ public class UISprite : UIBasicSprite
     }
 }
 
-public class UI2DSprite : UIBasicSprite
+public class UI2DSprite : UIWidget
 {
     public Sprite sprite2D;
 }
@@ -88,16 +80,12 @@ public class UILabel : UIWidget
     public Color effectColor;
 }
 
-public class UIPanel : UIRect
+public class UIPanel : MonoBehaviour
 {
     public int depth;
 }
 
 public class UIRoot : MonoBehaviour
-{
-}
-
-public class UIWidgetContainer : MonoBehaviour
 {
 }
 

@@ -12,13 +12,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message, Object context) { Console.WriteLine(message); }
         public static void LogError(object message) { Console.Error.WriteLine(message); }
-        public static void LogError(object message, Object context) { Console.Error.WriteLine(message); }
         public static void LogException(Exception exception) { Console.Error.WriteLine(exception); }
-        public static void LogException(Exception exception, Object context) { Console.Error.WriteLine(exception); }
         public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
         public static void LogWarningFormat(string format, params object[] args) { Console.WriteLine(format, args); }
         public static void LogErrorFormat(string format, params object[] args) { Console.Error.WriteLine(format, args); }
@@ -36,7 +32,6 @@ namespace UnityEngine
     {
         public int width;
         public int height;
-        public int refreshRate;
     }
 
     public static class SleepTimeout
@@ -47,7 +42,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static Resolution currentResolution = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+        public static Resolution currentResolution = new Resolution { width = 1920, height = 1080 };
         public static int sleepTimeout = SleepTimeout.SystemSetting;
 
         public static int width { get { return 1920; } }
@@ -60,9 +55,8 @@ namespace UnityEngine
     {
         public static int systemMemorySize = 4096;
         public static Rendering.GraphicsDeviceType graphicsDeviceType = Rendering.GraphicsDeviceType.OpenGLES3;
-        public static bool renderTextureFormatsSupported = true;   // host-side switch behind SupportsRenderTextureFormat
 
-        public static bool SupportsRenderTextureFormat(RenderTextureFormat format) { return renderTextureFormatsSupported; }
+        public static bool SupportsRenderTextureFormat(RenderTextureFormat format) { return true; }
     }
 
     public static class QualitySettings

@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool m_Live;           // false for prefabs read by Resources: no lifecycle, not in UnityHost.Roots()
         internal bool m_DontDestroy;
 
-        public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
 
         public GameObject() : this("New Game Object") { }
@@ -22,11 +21,6 @@ namespace UnityEngine
         {
             Init(name);
             UnityHost.MakeLive(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
         }
 
         GameObject(bool live) { }
@@ -63,8 +57,6 @@ namespace UnityEngine
             UnityHost.Sync(this);
         }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type componentType)
@@ -87,11 +79,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component[] GetComponents(Type type)
-        {
-            return m_Components.FindAll(c => type.IsInstanceOfType(c)).ToArray();
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -102,57 +89,45 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
-        // Self, then children depth-first; active objects only unless includeInactive.
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        // Self, then children depth-first; active objects only.
+        public T GetComponentInChildren<T>()
         {
-            if (includeInactive || activeInHierarchy)
-            {
-                Component c = GetComponent(type);
-                if ((object)c != null) return c;
-            }
+            if (!activeInHierarchy) return default(T);
+            T found = GetComponent<T>();
+            if (found != null) return found;
             foreach (Transform child in m_Transform.m_Children)
             {
-                Component c = child.m_GameObject.GetComponentInChildren(type, includeInactive);
-                if ((object)c != null) return c;
+                found = child.m_GameObject.GetComponentInChildren<T>();
+                if (found != null) return found;
             }
-            return null;
+            return default(T);
         }
 
-        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> list = new List<T>();
-            CollectInChildren(list, includeInactive);
+            CollectInChildren(list);
             return list.ToArray();
         }
 
-        void CollectInChildren<T>(List<T> list, bool includeInactive)
+        void CollectInChildren<T>(List<T> list)
         {
-            if (includeInactive || activeInHierarchy) list.AddRange(GetComponents<T>());
-            foreach (Transform child in m_Transform.m_Children) child.m_GameObject.CollectInChildren(list, includeInactive);
+            if (!activeInHierarchy) return;
+            list.AddRange(GetComponents<T>());
+            foreach (Transform child in m_Transform.m_Children) child.m_GameObject.CollectInChildren(list);
         }
 
         // Self, then the parents.
-        public Component GetComponentInParent(Type type)
+        public T GetComponentInParent<T>()
         {
             for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
             {
-                Component c = t.m_GameObject.GetComponent(type);
-                if ((object)c != null) return c;
+                T found = t.m_GameObject.GetComponent<T>();
+                if (found != null) return found;
             }
-            return null;
+            return default(T);
         }
 
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         // Calls the method (any access, 0 or 1 parameter) on every script of this object; a zero-parameter

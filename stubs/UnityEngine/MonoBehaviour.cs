@@ -12,8 +12,6 @@ namespace UnityEngine
         internal bool m_EngineStarted;
         internal bool m_EngineOnEnabled;
 
-        public static void print(object message) { Debug.Log(message); }
-
         // Runs to the first yield at once.
         public Coroutine StartCoroutine(IEnumerator routine) { return UnityHost.StartCoroutine(this, routine, null); }
 
@@ -33,8 +31,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { UnityHost.StopCoroutines(this, co => co.m_Name == methodName); }
-        public void StopCoroutine(IEnumerator routine) { UnityHost.StopCoroutines(this, co => co.m_Routine == routine); }
-        public void StopCoroutine(Coroutine routine) { UnityHost.StopCoroutines(this, co => co == routine); }
     }
 
     public class YieldInstruction { }
@@ -43,7 +39,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_Owner;
         internal string m_Name;
-        internal IEnumerator m_Routine;
         internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal int m_ResumeFrame;
@@ -62,11 +57,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
     }
 }

@@ -1,7 +1,4 @@
 // Stands in for the Unity engine: UnityEngine.Object (name, Destroy, Instantiate, DontDestroyOnLoad, Unity's null rules).
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Object
@@ -17,7 +14,6 @@ namespace UnityEngine
             get { Component c = this as Component; return (object)c != null && (object)c.m_GameObject != null ? c.m_GameObject.m_Name : m_Name; }
             set { Component c = this as Component; if ((object)c != null && (object)c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
         }
-
 
         static bool IsAlive(Object o) { return (object)o != null && !o.m_Destroyed; }
 
@@ -46,7 +42,6 @@ namespace UnityEngine
 
         // Deferred to the end of the frame (UnityHost.Step), then OnDisable/OnDestroy, children too.
         public static void Destroy(Object obj) { UnityHost.DestroyLater(obj); }
-        public static void Destroy(Object obj, float t) { UnityHost.DestroyLater(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -55,32 +50,7 @@ namespace UnityEngine
             if ((object)go != null) go.transform.root.gameObject.m_DontDestroy = true;
         }
 
-        public static Object Instantiate(Object original) { return UnityHost.Clone(original, null); }
-        public static Object Instantiate(Object original, Transform parent) { return UnityHost.Clone(original, parent); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)UnityHost.Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)UnityHost.Clone(original, parent); }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (GameObject go in UnityHost.LiveObjects())
-            {
-                if (go.activeInHierarchy) list.AddRange(go.GetComponents<T>());
-            }
-            return list.ToArray();
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (GameObject go in UnityHost.LiveObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                Component c = go.GetComponent(type);
-                if ((object)c != null) return c;
-            }
-            return null;
-        }
+        public static Object Instantiate(Object original) { return UnityHost.Clone(original); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)UnityHost.Clone(original); }
     }
 }

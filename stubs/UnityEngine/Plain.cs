@@ -32,11 +32,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
         [SerializeField] Material m_Material;
-        [SerializeField] Material[] m_Materials;
-
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
         public Material material
         {
@@ -45,44 +41,22 @@ namespace UnityEngine
         }
 
         public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
-
-        public Material[] materials
-        {
-            get { return m_Materials ?? (m_Material == null ? new Material[0] : new Material[] { m_Material }); }
-            set { m_Materials = value; }
-        }
     }
 
     public class MeshRenderer : Renderer { }
 
     public class Material : Object
     {
-        Dictionary<int, float> m_Floats = new Dictionary<int, float>();
+        Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
-        public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
+        public Material(Shader shader) { m_Name = ""; }
 
-        public Material(Shader shader) { this.shader = shader; m_Name = ""; }
-        public Material(Material source) { shader = source.shader; color = source.color; m_Floats = new Dictionary<int, float>(source.m_Floats); m_Name = source.m_Name; }
-
-        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
-        public void SetFloat(int nameID, float value) { m_Floats[nameID] = value; }
-        public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
-        public float GetFloat(int nameID) { float v; return m_Floats.TryGetValue(nameID, out v) ? v : 0f; }
+        public void SetFloat(string name, float value) { m_Floats[name] = value; }
     }
 
     public class Shader : Object
     {
-        static Dictionary<string, int> s_Ids = new Dictionary<string, int>();
-
         public static Shader Find(string name) { return new Shader { m_Name = name }; }
-
-        public static int PropertyToID(string name)
-        {
-            int id;
-            if (!s_Ids.TryGetValue(name, out id)) s_Ids[name] = id = s_Ids.Count + 1;
-            return id;
-        }
     }
 
     public class MeshFilter : Component
@@ -102,10 +76,8 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         [SerializeField] string m_Text = "";
-        [SerializeField] Color m_Color = Color.white;
 
         public string text { get { return m_Text; } set { m_Text = value; } }
-        public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
     public class AudioSource : Behaviour
@@ -114,80 +86,45 @@ namespace UnityEngine
         [SerializeField] float m_Volume = 1f;
         [SerializeField] float m_Pitch = 1f;
         [SerializeField] bool m_Loop;
-        bool m_Playing;
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = value; } }
         public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool isPlaying { get { return m_Playing; } }
 
-        public void Play() { m_Playing = true; }
-        public void Stop() { m_Playing = false; }
-        public void Pause() { m_Playing = false; }
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
-    public class Animation : Behaviour
-    {
-        bool m_Playing;
+    public class Animation : Behaviour { }
 
-        public bool isPlaying { get { return m_Playing; } }
-
-        public bool Play() { m_Playing = true; return true; }
-        public bool Play(string animation) { m_Playing = true; return true; }
-        public void Stop() { m_Playing = false; }
-    }
-
-    public class ParticleSystem : Component
-    {
-        bool m_Playing;
-
-        public bool isPlaying { get { return m_Playing; } }
-
-        public void Play() { m_Playing = true; }
-        public void Stop() { m_Playing = false; }
-        public void Clear() { }
-    }
-
-    public class Texture : Object
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-
-        internal Sprite(Texture2D texture) { this.texture = texture; }
+        internal Sprite() { }
     }
 
     public class Font : Object { }
 
-    public class AudioClip : Object
-    {
-        public float length { get { return 0f; } }
-    }
+    public class AudioClip : Object { }
 
     public class TextAsset : Object
     {
-        string m_Text;
         byte[] m_Bytes;
 
-        public TextAsset(string text) : this(text, Encoding.UTF8.GetBytes(text)) { }
-        internal TextAsset(string text, byte[] bytes) { m_Text = text; m_Bytes = bytes; }
+        internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
-        public string text { get { return m_Text; } }
         public byte[] bytes { get { return m_Bytes; } }
 
-        public override string ToString() { return m_Text; }
+        // The bytes as UTF-8 text.
+        public override string ToString() { return Encoding.UTF8.GetString(m_Bytes); }
     }
 
     [Serializable]
@@ -196,25 +133,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
         public ContextMenu(string itemName) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type requiredComponent) { }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max) { }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: UnityEngine.PlayerPrefs, kept in the JSON file UnityHost.PrefsFile
-// ({"ints":{..},"floats":{..},"strings":{..}}), read on first use, written by Save().
+// ({"ints":{..},"strings":{..}}), read on first use, written by Save().
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -11,7 +11,6 @@ namespace UnityEngine
         internal class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -32,20 +31,16 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
 
         public static void SetInt(string key, int value) { DeleteKey(key); Data.ints[key] = value; }
-        public static void SetFloat(string key, float value) { DeleteKey(key); Data.floats[key] = value; }
         public static void SetString(string key, string value) { DeleteKey(key); Data.strings[key] = value; }
 
-
-        public static void DeleteKey(string key)
+        // A key holds one kind of value.
+        static void DeleteKey(string key)
         {
             Data.ints.Remove(key);
-            Data.floats.Remove(key);
             Data.strings.Remove(key);
         }
 

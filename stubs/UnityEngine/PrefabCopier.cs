@@ -14,7 +14,6 @@ namespace UnityEngine
         {
             GameObject copy = GameObject.CreateAsset(src.m_Name);
             copy.m_ActiveSelf = src.m_ActiveSelf;
-            copy.layer = src.layer;
             copy.tag = src.tag;
             copy.m_Transform.localPosition = src.m_Transform.localPosition;
             copy.m_Transform.localScale = src.m_Transform.localScale;

@@ -2,10 +2,10 @@
 // (no Awake/Update, not in UnityHost.Roots(); Object.Instantiate makes a live copy).
 //
 // Format: one JSON object per GameObject:
-//   {"name":"LoginWindow", "active":true, "layer":5, "tag":"MainCamera", "pos":[x,y,z], "scale":[x,y,z],
+//   {"name":"LoginWindow", "active":true, "pos":[x,y,z], "scale":[x,y,z],
 //    "comp":[ {"type":"UIPanel","depth":1}, {"type":"CLoginWindowN","m_LabelVersion":"@Login/Version","enabled":true} ],
 //    "children":[ {"name":"Login","active":false, "comp":[...], "children":[...]} ] }
-// - "name" defaults to the file name for the root; "active" defaults to true; layer, tag, pos, scale are optional.
+// - "name" defaults to the file name for the root; "active" defaults to true; pos, scale are optional.
 // - "type": the simple class name of a Component, searched in all loaded assemblies. Every other key sets that
 //   component's field (any access, up the class chain) or, failing that, a settable property, before any Awake.
 //   "enabled" sets Behaviour.enabled.
@@ -13,7 +13,7 @@
 //   name or number); "@path" = the GameObject at that path below the view root ("@" = the root; names joined
 //   by '/'); a Component-typed member gets GetComponent(member type) of it, a Transform member its transform;
 //   "@path:TypeName" picks that component type; "res:Some/Path" = Resources.Load("Some/Path") (for a
-//   Component-typed member, that component of the loaded prefab); [numbers] for Vector2/Vector3/Color; a number for a LayerMask;
+//   Component-typed member, that component of the loaded prefab); [numbers] for Vector2/Vector3/Color;
 //   [ ... ] for arrays and List<T>; {...} for a plain class or struct (its fields filled the same way).
 using System;
 using System.Collections;
@@ -53,8 +53,6 @@ namespace UnityEngine
             JsonElement v;
             GameObject go = GameObject.CreateAsset(e.TryGetProperty("name", out v) ? v.GetString() : defaultName);
             if (e.TryGetProperty("active", out v)) go.m_ActiveSelf = v.GetBoolean();
-            if (e.TryGetProperty("layer", out v)) go.layer = v.GetInt32();
-            if (e.TryGetProperty("tag", out v)) go.tag = v.GetString();
             if (e.TryGetProperty("pos", out v)) go.transform.localPosition = (Vector3)Convert(v, typeof(Vector3), null);
             if (e.TryGetProperty("scale", out v)) go.transform.localScale = (Vector3)Convert(v, typeof(Vector3), null);
             if ((object)parent != null)
@@ -73,7 +71,7 @@ namespace UnityEngine
                         Debug.LogWarning("Prefab " + defaultName + ": unknown component type " + typeName);
                         continue;
                     }
-                    Component comp = t == typeof(Transform) ? go.transform : go.AddComponent(t);
+                    Component comp = go.AddComponent(t);
                     fields.Add(new KeyValuePair<Component, JsonElement>(comp, c));
                 }
             }
@@ -139,7 +137,6 @@ namespace UnityEngine
                 object n = v.ValueKind == JsonValueKind.String ? (object)v.GetString() : v.GetDouble();
                 return System.Convert.ChangeType(n, t, CultureInfo.InvariantCulture);
             }
-            if (t == typeof(LayerMask)) return (LayerMask)v.GetInt32();
             if (t == typeof(Vector3) || t == typeof(Vector2) || t == typeof(Color))
             {
                 List<float> a = new List<float>();

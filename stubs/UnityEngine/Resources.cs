@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
         // A Component type gives that component of the prefab's root.
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -23,22 +21,6 @@ namespace UnityEngine
             if (asset is GameObject && typeof(Component).IsAssignableFrom(systemTypeInstance))
                 return ((GameObject)asset).GetComponent(systemTypeInstance);
             return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
-        }
-
-        // Done on the next frame.
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            ResourceRequest request = new ResourceRequest();
-            UnityHost.AtNextFrame(() =>
-            {
-                request.asset = Load(path, type);
-                request.isDone = true;
-            });
-            return request;
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
@@ -59,14 +41,10 @@ namespace UnityEngine
                 {
                     case ".prefab": asset = PrefabReader.Read(file + ext, name); break;
                     case ".bytes":
-                    case ".txt": asset = new TextAsset(File.ReadAllText(file + ext), File.ReadAllBytes(file + ext)); break;
+                    case ".txt": asset = new TextAsset(File.ReadAllBytes(file + ext)); break;
                     case ".wav":
                     case ".ogg": asset = new AudioClip(); break;
-                    default:
-                        Texture2D tex = new Texture2D(0, 0);
-                        tex.name = name;
-                        asset = sprite ? new Sprite(tex) : (Object)tex;
-                        break;
+                    default: asset = sprite ? new Sprite() : (Object)new Texture2D(0, 0); break;
                 }
                 if (ext != ".prefab") asset.name = name;
                 s_Cache[key] = asset;

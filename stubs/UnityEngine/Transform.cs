@@ -1,10 +1,9 @@
 // Stands in for the Unity engine: UnityEngine.Transform (hierarchy, local/world position and scale; no rotation).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_Parent;
         internal List<Transform> m_Children = new List<Transform>();
@@ -30,36 +29,35 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        public Vector3 InverseTransformPoint(Vector3 p) { return Divide(p - position, lossyScale); }
+
+        // a / b per axis; 0 where b is 0.
+        static Vector3 Divide(Vector3 a, Vector3 b)
         {
-            Vector3 s = lossyScale, d = p - position;
-            return new Vector3(s.x == 0f ? 0f : d.x / s.x, s.y == 0f ? 0f : d.y / s.y, s.z == 0f ? 0f : d.z / s.z);
+            return new Vector3(b.x == 0f ? 0f : a.x / b.x, b.y == 0f ? 0f : a.y / b.y, b.z == 0f ? 0f : a.z / b.z);
         }
 
-        public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
+        // Setting it keeps the world position and scale.
+        public Transform parent
+        {
+            get { return m_Parent; }
+            set
+            {
+                Vector3 pos = position, scale = lossyScale;
+                if ((object)m_Parent != null) m_Parent.m_Children.Remove(this);
+                m_Parent = value;
+                if ((object)value != null) value.m_Children.Add(this);
+                position = pos;
+                m_LocalScale = (object)value == null ? scale : Divide(scale, value.lossyScale);
+                UnityHost.Sync(m_GameObject);
+            }
+        }
 
         public Transform root { get { Transform t = this; while ((object)t.m_Parent != null) t = t.m_Parent; return t; } }
 
         public int childCount { get { return m_Children.Count; } }
 
         public Transform GetChild(int index) { return m_Children[index]; }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
-
-        public void SetParent(Transform p, bool worldPositionStays)
-        {
-            Vector3 pos = position, scale = lossyScale;
-            if ((object)m_Parent != null) m_Parent.m_Children.Remove(this);
-            m_Parent = p;
-            if ((object)p != null) p.m_Children.Add(this);
-            if (worldPositionStays)
-            {
-                position = pos;
-                Vector3 ps = (object)p == null ? Vector3.one : p.lossyScale;
-                m_LocalScale = new Vector3(ps.x == 0f ? 0f : scale.x / ps.x, ps.y == 0f ? 0f : scale.y / ps.y, ps.z == 0f ? 0f : scale.z / ps.z);
-            }
-            UnityHost.Sync(m_GameObject);
-        }
 
         // A child by name, or a path of names joined by '/'.
         public Transform Find(string n)
@@ -77,7 +75,5 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
     }
 }

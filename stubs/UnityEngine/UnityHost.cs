@@ -19,7 +19,7 @@ namespace UnityEngine
         static List<Coroutine> s_Coroutines = new List<Coroutine>();
         static List<Action> s_NextFrame = new List<Action>();
         static Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-        static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+        static Dictionary<(Type, string, Type), MethodInfo> s_Methods = new Dictionary<(Type, string, Type), MethodInfo>();
         internal static double s_Time = 0.0;
         internal static int s_FrameCount = 0;
 
@@ -28,7 +28,7 @@ namespace UnityEngine
         // Live root objects (scene + DontDestroyOnLoad), not prefabs, not destroyed.
         public static List<GameObject> Roots() { return s_Live.FindAll(go => (object)go.m_Transform.m_Parent == null); }
 
-        // One frame: next-frame work (scene loads, async loads), Start, Update, coroutines, LateUpdate, destroys.
+        // One frame: scene loads asked for last frame, Start, Update, coroutines, LateUpdate, destroys.
         public static void Step()
         {
             s_FrameCount++;
@@ -99,11 +99,9 @@ namespace UnityEngine
             return list;
         }
 
-        internal static void AtNextFrame(Action a) { s_NextFrame.Add(a); }
-
         internal static void LoadScene(string name, AsyncOperation op)
         {
-            AtNextFrame(() =>
+            s_NextFrame.Add(() =>
             {
                 foreach (GameObject root in Roots())
                 {
@@ -182,8 +180,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if ((object)mb != null)
                 {
-                    if (mb.m_EngineOnEnabled) { mb.m_EngineOnEnabled = false; Send(mb, "OnDisable"); }
-                    StopCoroutines(mb, co => true);
+                    Disable(mb);
                     if (mb.m_EngineAwoken) Send(mb, "OnDestroy");
                 }
                 c.m_GameObject.m_Components.Remove(c);
@@ -198,11 +195,16 @@ namespace UnityEngine
             foreach (Component c in go.m_Components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
-                if ((object)mb == null) continue;
-                if (mb.m_EngineOnEnabled) { mb.m_EngineOnEnabled = false; Send(mb, "OnDisable"); }
-                StopCoroutines(mb, co => true);
+                if ((object)mb != null) Disable(mb);
             }
             foreach (Transform child in go.m_Transform.m_Children.ToArray()) Disable(child.m_GameObject);
+        }
+
+        // OnDisable if enabled, and its coroutines stopped: a behaviour about to be destroyed.
+        static void Disable(MonoBehaviour mb)
+        {
+            if (mb.m_EngineOnEnabled) { mb.m_EngineOnEnabled = false; Send(mb, "OnDisable"); }
+            StopCoroutines(mb, co => true);
         }
 
         static void SendDestroy(GameObject go)
@@ -228,7 +230,7 @@ namespace UnityEngine
         // A method of that name (any access, up the class chain to MonoBehaviour) with 0 parameters, or 1 that takes value.
         internal static MethodInfo FindMessage(Type type, string name, object value)
         {
-            string key = type.FullName + ":" + name + ":" + (value == null ? "" : value.GetType().FullName);
+            var key = (type, name, value == null ? null : value.GetType());
             MethodInfo found;
             if (s_Methods.TryGetValue(key, out found)) return found;
             MethodInfo zero = null, one = null;
@@ -276,7 +278,7 @@ namespace UnityEngine
                 Debug.LogWarning("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { m_Owner = owner, m_Name = name, m_Routine = routine };
+            Coroutine co = new Coroutine { m_Owner = owner, m_Name = name };
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Advance(co);
@@ -350,7 +352,7 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original)
         {
             GameObject src = original as GameObject;
             if ((object)src == null && original is Component) src = ((Component)original).m_GameObject;
@@ -361,12 +363,6 @@ namespace UnityEngine
             copy.m_Name = src.m_Name + "(Clone)";
             copy.m_Transform.localPosition = src.m_Transform.position;
             PrefabCopier.CopyFields(map);
-            if ((object)parent != null)
-            {
-                copy.m_Transform.m_Parent = parent;
-                parent.m_Children.Add(copy.m_Transform);
-                copy.m_Transform.localPosition = src.m_Transform.localPosition;
-            }
             MakeLive(copy);
             Sync(copy);
             return (Object)map[original];

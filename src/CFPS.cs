@@ -1,11 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Frame-rate display, switched by CGameManager through enabled.
+/// Frame-rate meter (m_Fps), switched by CGameManager through enabled.
 /// </summary>
 public class CFPS : MonoBehaviour
 {
-    public UILabel m_Label;
     public float m_Fps;
 
     public void ShowFps()
@@ -17,16 +16,11 @@ public class CFPS : MonoBehaviour
     {
         enabled = false;
         m_Fps = 0.0f;
-        if (m_Label != null)
-            m_Label.text = string.Empty;
     }
 
     void Update()
     {
         if (Time.deltaTime > 0.0f)
             m_Fps = 1.0f / Time.deltaTime;
-
-        if (m_Label != null)
-            m_Label.text = string.Format("FPS {0:F1}", m_Fps);
     }
 }

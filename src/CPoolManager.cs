@@ -35,7 +35,6 @@ public class CPoolManager : MonoBehaviour
         GameObject clone = Object.Instantiate(prefab) as GameObject;
         clone.name = name;
         clone.transform.parent = BaseTransform;
-        clone.SetActive(true);
         return clone;
     }
 
@@ -49,7 +48,6 @@ public class CPoolManager : MonoBehaviour
         }
 
         go.SetActive(false);
-        go.transform.parent = BaseTransform;
         pool.Push(go);
     }
 }

@@ -20,10 +20,7 @@ public class CResourceManager
         { EWINDOW_ID.ID_COLLECTION, "CollectionWindow" },
         { EWINDOW_ID.WINDOW_PRIVACY, "TOSWindow" },
         { EWINDOW_ID.ID_LOADING, "LoadingWindow" },
-        { EWINDOW_ID.WINDOW_MSGBOX_CUSTOM, "MsgBoxCustom" },
     };
-
-    private Dictionary<string, UIAtlas> m_Atlases = new Dictionary<string, UIAtlas>();
 
     private string GetPath(ERESOURCE_PATH PathType, string Name)
     {
@@ -79,16 +76,8 @@ public class CResourceManager
 
     public UIAtlas LoadUIAtlas(string Name)
     {
-        UIAtlas atlas;
-        if (m_Atlases.TryGetValue(Name, out atlas))
-            return atlas;
-
         GameObject go = Resources.Load("Atlas/" + Name) as GameObject;
-        if (go != null)
-            atlas = go.GetComponent<UIAtlas>();
-
-        m_Atlases[Name] = atlas;
-        return atlas;
+        return go != null ? go.GetComponent<UIAtlas>() : null;
     }
 
     public AudioClip LoadAudioSource(string Name)

@@ -17,7 +17,6 @@ namespace Util
             string line;
             while ((line = Reader.ReadLine()) != null)
             {
-                line = line.TrimEnd('\r');
                 if (string.IsNullOrWhiteSpace(line))
                     continue;
 

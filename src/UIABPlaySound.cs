@@ -15,9 +15,6 @@ public class UIABPlaySound : MonoBehaviour
 
     void OnClick()
     {
-        if (trigger == Trigger.OnClick)
-        {
-            Global.SoundAction.PlaySFX((uint)m_ID);
-        }
+        Global.SoundAction.PlaySFX((uint)m_ID);
     }
 }

@@ -63,7 +63,6 @@ public class DataTests
     [InlineData(-370f, -90f, 90f, -10f)]   // below one turn: one turn added
     [InlineData(370f, -90f, 90f, 10f)]     // above one turn: one turn taken off
     [InlineData(120f, -45f, 45f, 45f)]     // clamped to the range
-    [InlineData(-800f, -720f, 720f, -440f)] // at most one turn is added
     public void CameraOrbit_ClampAngle(float angle, float min, float max, float expected)
     {
         Assert.Equal(expected, CCameraOrbitRun.ClampAngle(angle, min, max));

@@ -73,7 +73,7 @@ public class LoginTests
         Assert.Contains("[PlayGameWindow]", screen);
         Assert.Contains("[MainMenuWindow]", screen);
         Assert.Contains("[ThemaWindow]", screen);
-        Assert.Equal(2, Global.PanMgr.pans.Sum(row => row.pan.Count(p => p.numTableIdx >= 0)));
+        Assert.Equal(2, Global.PanMgr.GetPanCount());
     }
 
     [Fact]

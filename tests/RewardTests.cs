@@ -48,19 +48,8 @@ public class RewardTests
         string screen = game.Command("click MsgBoxBlockReward/ChallengeBtn");
         Assert.Contains(shown, screen);
         Assert.Equal(result == ShowResult.Finished, !screen.Contains("(MsgBoxBlockReward/ChallengeBtn)"));
+        Assert.Equal(owned == 2, GameHost.Find("MsgBoxBlockReward/Reward2") != null);
         Assert.Equal(owned, Owned(0));
-    }
-
-    [Fact]
-    public void GoToMissionClosesTheBoxAndOpensTheMission()
-    {
-        var game = TestGame.Play();
-        Board.Set(". 9 9 . / . . . . / . . . . / . . . .");
-        game.Command("swipe left");
-        string screen = game.Command("click MsgBoxBlockReward/MissionBtn");
-        Assert.DoesNotContain("[MsgBoxBlockReward]", screen);
-        Assert.Contains("[ThemaMissionWindow]", screen);
-        Assert.DoesNotContain("[PlayGameWindow]", screen);
     }
 
     // The balloon's video gives coins (seed 1) or an item (seed 0), then stays away, also after a restart;

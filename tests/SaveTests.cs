@@ -1,4 +1,5 @@
 // Job 19 (save and resume) and the rules it rests on: user data and board round trips, corrupt saves.
+// Uses Board (BoardTests.cs) to set the board.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,18 +8,6 @@ using Xunit;
 
 public class SaveTests
 {
-    static void SetPan(int y, int x, int level)
-    {
-        var pan = Global.PanMgr.pans[y].pan[x];
-        pan.numTableIdx = level;
-        pan.decoControl.ChangeModel(level);
-    }
-
-    static string BoardOf(string screen)
-    {
-        return screen.Substring(screen.IndexOf("[board]"));
-    }
-
     [Theory]
     [InlineData("pause")]
     [InlineData("quit")]
@@ -26,10 +15,7 @@ public class SaveTests
     {
         string prefs = TestGame.NewPrefsFile();
         var game = TestGame.Play(prefs);
-        for (int i = 0; i < 16; ++i)
-            SetPan(i / 4, i % 4, GlobalValue.INVALID_VALUE);
-        SetPan(0, 0, 2);
-        SetPan(0, 1, 2);
+        Board.Set("2 2 . . / . . . . / . . . . / . . . .");
         string before = game.Command("swipe left");
         Global.userDataMgr.userSaveData.Coin = 321;
         Global.userDataMgr.userSaveData.Items[EITEM_TYPE.UNDO] = 2;
@@ -38,7 +24,7 @@ public class SaveTests
         string after = TestGame.Play(prefs).Show();
 
         Assert.Contains("Score: 10", before);
-        Assert.Equal(BoardOf(before), BoardOf(after));
+        Assert.Equal(Board.Shown(before), Board.Shown(after));
         Assert.Contains("Score: 10", after);
         Assert.Contains("Coin: 321", after);
         Assert.Contains("Count: 2", after);
@@ -70,12 +56,7 @@ public class SaveTests
 
         Assert.Contains("Coin: 0", game.Show());
         Assert.Equal(5, Global.userDataMgr.userSaveData.Items[EITEM_TYPE.UNDO]);
-        int pieces = 0;
-        foreach (var row in Global.PanMgr.pans)
-            foreach (var pan in row.pan)
-                if (pan.numTableIdx >= 0)
-                    ++pieces;
-        Assert.Equal(2, pieces);
+        Assert.Equal(2, Global.PanMgr.GetPanCount());
     }
 
     [Fact]

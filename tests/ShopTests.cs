@@ -34,11 +34,13 @@ public class ShopTests
         game.Command("click MsgBoxCash/OK");
         Assert.Contains("Text: Not enough coins", game.Command("click ShopWindow/Items/UpgradeBtn"));
         game.Command("click MsgBox/OK");
-        Assert.Contains("Text: The purchase was not completed.", game.Command("click ShopWindow/Coin0"));
+        string screen = game.Command("click ShopWindow/Coin0");
+        Assert.Contains("Text: The purchase was not completed.", screen);
+        Assert.DoesNotContain("[MsgBoxCash]", screen);
         game.Command("click MsgBox/OK");
         Assert.DoesNotContain("[ShopWindow]", game.Command("click ShopWindow/CloseBtn"));
 
-        string screen = game.Command("click MainMenuWindow/GameBtn");
+        screen = game.Command("click MainMenuWindow/GameBtn");
         Assert.Contains("Coin: 550", screen);
         Assert.Matches(@"ModeDef/Restore\)[^\n]*\n\s*Count: 6", screen);
         Assert.Equal(550, Saved().Coin);
@@ -81,19 +83,16 @@ public class ShopTests
         Assert.Equal(count + 1, Saved().Items[item]);
     }
 
-    // The store answers unpaid unless told otherwise: IAPManager grants only on a paid answer.
-    [Theory]
-    [InlineData(false, 0)]
-    [InlineData(true, 1000)]
-    public void Store_GrantsCoinsOnlyWhenPaid(bool paid, int coins)
+    // The store answers unpaid unless told otherwise (the shop test above); IAPManager grants on a paid answer.
+    [Fact]
+    public void Store_GrantsCoinsWhenPaid()
     {
         var game = TestGame.Play();
         game.Command("click MainMenuWindow/ShopBtn");
-        if (paid)
-            Billing.Store.PayNextPurchase();
+        Billing.Store.PayNextPurchase();
         string screen = game.Command("click ShopWindow/Coin0");
-        Assert.Equal(!paid, screen.Contains("The purchase was not completed."));
-        Assert.Equal(paid, screen.Contains("[MsgBoxCash]"));
-        Assert.Equal(coins, Global.userDataMgr.userSaveData.Coin);
+        Assert.DoesNotContain("The purchase was not completed.", screen);
+        Assert.Contains("[MsgBoxCash]", screen);
+        Assert.Equal(1000, Global.userDataMgr.userSaveData.Coin);
     }
 }

@@ -86,25 +86,6 @@ public class WindowTests
         Assert.True(m_Answer);
     }
 
-    [Theory]
-    [InlineData(CMsgBoxBlockReward.EMODE.Reward_Success, "RewardText: You won a second object")]
-    [InlineData(CMsgBoxBlockReward.EMODE.Reward_Fail, "RewardText: Fail")]
-    public void BlockRewardBox_ChallengeResultShown_OkAnswersYes(CMsgBoxBlockReward.EMODE mode, string text)
-    {
-        var game = TestGame.Play();
-        var box = Global.WindowMgr.CreateMsgBoxBlockReward(100, Answer);
-        Assert.Contains("(MsgBoxBlockReward/ChallengeBtn)", game.Command("show"));
-
-        box.ChangeMode(mode, 101);
-        string screen = game.Command("show");
-
-        Assert.Contains(text, screen);
-        Assert.DoesNotContain("(MsgBoxBlockReward/ChallengeBtn)", screen);
-        Assert.Equal(mode == CMsgBoxBlockReward.EMODE.Reward_Success, GameHost.Find("MsgBoxBlockReward/Reward2") != null);
-        game.Command("click MsgBoxBlockReward/OK");
-        Assert.True(m_Answer);
-    }
-
     [Fact]
     public void BlockRewardBox_GoToMissionOpensTheMissionAndAnswersNo()
     {
@@ -114,6 +95,7 @@ public class WindowTests
 
         Assert.DoesNotContain("[MsgBoxBlockReward]", screen);
         Assert.Contains("[ThemaMissionWindow]", screen);
+        Assert.DoesNotContain("[PlayGameWindow]", screen);
         Assert.False(m_Answer);
     }
 

@@ -51,7 +51,7 @@ public class IAPManager
         {
             for (int i = 0; i < productIds.Length; ++i)
             {
-                Grant((BuyProductIdx)Enum.Parse(typeof(BuyProductIdx), productIds[i]));
+                Grant(productIds[i]);
             }
         });
     }
@@ -64,11 +64,12 @@ public class IAPManager
             return;
         }
 
-        Grant((BuyProductIdx)Enum.Parse(typeof(BuyProductIdx), productId));
+        Grant(productId);
     }
 
-    private void Grant(BuyProductIdx idx)
+    private void Grant(string productId)
     {
+        BuyProductIdx idx = (BuyProductIdx)Enum.Parse(typeof(BuyProductIdx), productId);
         UserSaveData saveData = Global.userDataMgr.userSaveData;
         string strMsg = Global.DataMgr.GetInterFaceText(700);
 

@@ -19,6 +19,12 @@ public class CCollectionWindow : CWindow
         m_Grid.UpdateAllCellData();
     }
 
+    public override void OnActive(bool bActive)
+    {
+        base.OnActive(bActive);
+        if (bActive) UpdateDataCell();
+    }
+
     public void UpdateDataCell()
     {
         m_Grid.UpdateAllCellData();

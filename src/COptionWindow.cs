@@ -40,6 +40,8 @@ public class COptionWindow : CWindow
 			case EACCOUNT_TYPE.SYSTEM:
 			{
 				LogOut.gameObject.SetActive(false);
+				GPGButton.enabled = true;
+				GPGButton.SetState(UIButtonColor.State.Normal, true);
 				GPGText.text = Global.DataMgr.GetInterFaceText(203);
 				break;
 			}
@@ -411,10 +413,6 @@ public class COptionWindow : CWindow
 			
 			Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(222), EMSG_BOX_STYLE.EM_OK);
 			
-			Global.GameMgr.m_Option.SaveDataAccountType(EACCOUNT_TYPE.SYSTEM, true);
-			Global.userDataMgr.ClearData();
-			
-			
 			CPlayGameWindow PlayWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.EW_PLAYGAME_WINDOW);
 			if (PlayWindow != null)
 			{
@@ -427,6 +425,10 @@ public class COptionWindow : CWindow
 					PlayWindow.GameCenterButton.SetActive(false);
 				}
 			}
+			
+			Global.GameMgr.m_Option.SaveDataAccountType(EACCOUNT_TYPE.SYSTEM, true);
+			Global.userDataMgr.ClearData();
+			
 			
 			OnWindowClose();
 			IsLock = false;

@@ -118,7 +118,7 @@ public class CPanManager : MonoBehaviour
         {
             case SwipeDirection.Up:
                 {
-                    // Move* returns true only if some piece slid. If nothing slid, input is
+                    // Move* returns true only if some piece slid or merged. If not, input is
                     // released here because EndTurn will not run for this swipe.
                     if (MoveUp() == false)
                     {
@@ -253,6 +253,7 @@ public class CPanManager : MonoBehaviour
     public void PlayGame(bool AddRewardVideoItem = false)
     {
         mPanSvaeDataMgr.PlayGame();
+        backupPan.ClearRestorePan();
         InputPass = false;
         InitStartData(AddRewardVideoItem);
         Global.ScoreAction.PlayGame();
@@ -510,9 +511,7 @@ public class CPanManager : MonoBehaviour
             SaveCommitRestorePan();
         }
 
-        // Only slides count here. A swipe that merges without sliding still commits an undo step,
-        // but it returns false to the swipe handler.
-        return moveCheck;
+        return MergeCheck || moveCheck;
     }
 
     private bool MoveRight()
@@ -587,7 +586,7 @@ public class CPanManager : MonoBehaviour
             SaveCommitRestorePan();
         }
         
-        return moveCheck;
+        return MergeCheck || moveCheck;
     }
 
     private bool MoveUp()
@@ -660,7 +659,7 @@ public class CPanManager : MonoBehaviour
         {
             SaveCommitRestorePan();
         }
-        return moveCheck;
+        return MergeCheck || moveCheck;
     }
 
     private bool MoveDown()
@@ -733,7 +732,7 @@ public class CPanManager : MonoBehaviour
         {
             SaveCommitRestorePan();
         }
-        return moveCheck;
+        return MergeCheck || moveCheck;
     }
 
     /// <summary>
@@ -904,7 +903,7 @@ public class CPanManager : MonoBehaviour
                     if (pans[y][x].numTableIdx > -1)
                     {
                         // 잠금 아이템은 아예 바꿀 수 없다
-                        if (pans[y][x].numTableIdx != GlobalValue.clearNumIndex)
+                        if (pans[y][x].numTableIdx != 11)
                         {
                             // Pieces at the top level get model mode, like locked ones.
                             if (pans[y][x].numTableIdx != topTableIndex)

@@ -266,6 +266,8 @@ public class CShopWindow : CWindow
 
     public void OnBtnClose()
     {
+        Global.PanMgr.swipeDector.enabled = true;
         Global.WindowMgr.HideWindow(EWINDOW_ID.WINDOW_ID_SHOP);
+        Global.WindowMgr.ShowPlayGameWindow();
     }
 }

@@ -162,7 +162,7 @@ public class GameHost
         return (note != null ? note + "\n" : "") + Show();
     }
 
-    static void Touch(Vector3 from, Vector3 to)
+    public static void Touch(Vector3 from, Vector3 to)
     {
         Input.SetMouse(from, true);
         UnityHost.Step();

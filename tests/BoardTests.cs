@@ -30,6 +30,18 @@ public class BoardTests
         Board.AssertMovedTo(". . 1 2 / . . . 3 / . . . . / . . . .", Board.Shown(game.Command("swipe right")));
     }
 
+    // A swipe that only merges holds input until its merge has ended: a quick second swipe is dropped.
+    [Fact]
+    public void MergeOnlySwipeHoldsInputUntilItsTurnEnds()
+    {
+        var game = TestGame.Play();
+        Board.Set("0 0 . . / . . . . / . . . . / 2 . . .");
+        var centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+        GameHost.Touch(centre, centre + Vector3.left * 200f);
+        GameHost.Touch(centre, centre + Vector3.up * 200f);
+        Board.AssertMovedTo("1 . . . / . . . . / . . . . / 2 . . .", Board.Shown(game.Command("show")));
+    }
+
     // Levels above 8 advance the theme step; 10 and above raise the clear count (by 1, 11 by 2 ... 14 by 5).
     [Theory]
     [InlineData(7, 8, 1)]

@@ -80,6 +80,22 @@ public class ItemTests
     }
 
     [Fact]
+    public void UndoHistoryStartsEmptyOnANewBoard()
+    {
+        var game = TestGame.Play();
+        Board.Set(Start);
+        game.Command("swipe left");
+        game.Command("swipe right");
+        game.Command("click PlayGameWindow/ModeDef/RestartBtn");
+        game.Command("click MsgBox/Yes");
+        game.Command("click MsgBox/No");
+        Board.Set(Start);
+        game.Command("swipe left");
+        Assert.Contains("(PlayGameWindow/ModeDef/Restore) off", game.Command("click PlayGameWindow/ModeDef/Restore"));
+        Assert.Equal(4, Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Undo]);
+    }
+
+    [Fact]
     public void UndoWithNoItemChangesNothing()
     {
         var game = TestGame.Play();
@@ -94,21 +110,22 @@ public class ItemTests
     public void MagicRaisesTheTappedPieceOnly()
     {
         var game = TestGame.Play();
-        Board.Set("0 1 . . / . . 2 . / . . . . / . . . 3");
+        Board.Set("0 1 . . / . . 2 . / . . . . / . . 11 12");
         string screen = game.Command("click PlayGameWindow/ModeDef/Magic");
         Assert.Contains("(PlayGameWindow/ModeMagic/CancelBtn)", screen);
-        // The top-level piece and an empty cell refuse; the mode stays.
+        // The top-level piece, a locked level 11 piece and an empty cell refuse; the mode stays.
         game.Command("tap Pan33");
+        game.Command("tap Pan32");
         screen = game.Command("tap Pan10");
         Assert.Contains("(PlayGameWindow/ModeMagic/CancelBtn)", screen);
-        Assert.Equal("0 1 . . / . . 2 . / . . . . / . . . 3", Board.Shown(screen));
+        Assert.Equal("0 1 . . / . . 2 . / . . . . / . . 11 12", Board.Shown(screen));
         screen = game.Command("tap Pan12");
-        Assert.Equal("0 1 . . / . . 3 . / . . . . / . . . 3", Board.Shown(screen));
+        Assert.Equal("0 1 . . / . . 3 . / . . . . / . . 11 12", Board.Shown(screen));
         Assert.Equal("4", Board.Window.mMagicCount.text);
         Assert.Contains("(PlayGameWindow/ModeDef/Magic)", screen);
         Assert.DoesNotContain("CancelBtn", screen);
         // Back in play: swipes slide again.
-        Board.AssertMovedTo("0 1 . . / 3 . . . / . . . . / 3 . . .", Board.Shown(game.Command("swipe left")));
+        Board.AssertMovedTo("0 1 . . / 3 . . . / . . . . / 11 12 . .", Board.Shown(game.Command("swipe left")));
     }
 
     [Fact]

@@ -50,7 +50,9 @@ public class OptionTests
         Assert.Contains("Coin: 0", screen);
         Assert.Contains("[PlayGameWindow]", screen);
         Assert.DoesNotContain("[OptionWindow]", screen);
+        Assert.DoesNotContain("GPGBtn", screen);
         Assert.False(NPBinding.GameServices.LocalUser.IsAuthenticated);
+        Assert.Contains("(OptionWindow/SigninBtn)\n", game.Command("click PlayGameWindow/ModeDef/OptionBtn"));
     }
 
     // Yes saves the language and closes the game, and the next start reads the texts of that language; no changes nothing.
@@ -89,10 +91,11 @@ public class OptionTests
     [Fact]
     public void GameService_GetsScoresAndAchievements_AndItsScreensAreAskedFor()
     {
-        var game = TestGame.Play();
-        SignIn(game);
-        game.Command("click OptionWindow/CloseBtn");
-        game.Command("click PlayGameWindow/GPGBtn");
+        string prefs = TestGame.NewPrefsFile();
+        SignIn(TestGame.Play(prefs));
+        // Signed in at the next start: the play window shows the account's service button only.
+        var game = TestGame.Play(prefs);
+        Assert.DoesNotContain("GameCenterBtn", game.Command("click PlayGameWindow/GPGBtn"));
         game.Command("click PlayGameWindow/GPGActive/AchievementBtn");
         game.Command("click PlayGameWindow/GPGActive/StageRankingBtn");
         ClearMissionPage(game);

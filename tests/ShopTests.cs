@@ -38,9 +38,9 @@ public class ShopTests
         Assert.Contains("Text: The purchase was not completed.", screen);
         Assert.DoesNotContain("[MsgBoxCash]", screen);
         game.Command("click MsgBox/OK");
-        Assert.DoesNotContain("[ShopWindow]", game.Command("click ShopWindow/CloseBtn"));
-
-        screen = game.Command("click MainMenuWindow/GameBtn");
+        screen = game.Command("click ShopWindow/CloseBtn");
+        Assert.DoesNotContain("[ShopWindow]", screen);
+        Assert.True(Global.PanMgr.swipeDector.enabled);
         Assert.Contains("Coin: 550", screen);
         Assert.Matches(@"ModeDef/Restore\)[^\n]*\n\s*Count: 6", screen);
         Assert.Equal(550, Saved().Coin);

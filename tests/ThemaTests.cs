@@ -42,7 +42,7 @@ public class ThemaTests
         Data.OpenThemaPage = pages.Split(' ').ToDictionary(p => int.Parse(p.Split(':')[0]), p => int.Parse(p.Split(':')[1]));
         Window<CThemaWindow>(EWINDOW_ID.THEMA_WINDOW).UpdateDataCell();
         string screen = game.Command("click ThemaCell" + thema + "/Icon");
-        Assert.Equal(open ? "Change the theme?" : "Theme " + thema + " is locked", Board.Label(screen, "Text"));
+        Assert.Equal(open ? "Change the theme?" : "Finish theme " + thema + " first", Board.Label(screen, "Text"));
     }
 
     [Fact]
@@ -188,5 +188,10 @@ public class ThemaTests
         screen = game.Command("click CollectionWindow/CloseBtn");
         Assert.Contains("[PlayGameWindow]", screen);
         Assert.DoesNotContain("[CollectionWindow]", screen);
+
+        // Opened again, it shows what was won since.
+        Data.CheckCollectThemaObject(0, 100);
+        game.Command("click MainMenuWindow/CollectionBtn");
+        Assert.Equal("ooo" + new string('.', 30), shown());
     }
 }

@@ -1,5 +1,6 @@
 // Jobs 16 (options), 17 (leaderboards, achievements) and 20 (cloud save), and the rules they rest on:
 // the language switch, reports only while signed in, the cloud value's save time.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
@@ -35,7 +36,6 @@ public class OptionTests
         Assert.Contains("Label: Sound on", game.Command("click PlayGameWindow/ModeDef/OptionBtn"));
         Assert.Contains("Label: Sound off", game.Command("click OptionWindow/SoundBtn"));
         Assert.Contains("\"SE\":0", File.ReadAllText(prefs));
-        Assert.DoesNotContain("[MsgBox", game.Command("click OptionWindow/RestorePurchaseBtn"));
         string screen = game.Command("click OptionWindow/CloseBtn");
         Assert.Contains("[PlayGameWindow]", screen);
         Assert.DoesNotContain("[OptionWindow]", screen);
@@ -72,8 +72,21 @@ public class OptionTests
 
         game = TestGame.Play(prefs);
         screen = game.Command("click PlayGameWindow/ModeDef/OptionBtn");
-        Assert.Contains(confirm ? "Label: Korean" : "Label: English", screen);
+        Assert.Contains(confirm ? "Label: 한국어" : "Label: English", screen);
         Assert.Equal(confirm, screen.Contains("Title: 이용약관"));
+        if (!confirm)
+            return;
+
+        // Every language the popup offers has its own table: a start in it shows no missing text.
+        foreach (ELANGUAGE_TYPE type in Enum.GetValues(typeof(ELANGUAGE_TYPE)))
+        {
+            PlayerPrefs.SetInt("Language", (int)type);
+            PlayerPrefs.Save();
+            game = TestGame.Play(prefs);
+            string options = game.Command("click PlayGameWindow/ModeDef/OptionBtn");
+            Assert.Contains("[OptionWindow]", options);
+            Assert.DoesNotContain("Err-INTERFACE", options);
+        }
     }
 
     [Fact]

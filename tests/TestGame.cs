@@ -14,6 +14,7 @@ public static class TestGame
     {
         ResetStatics(typeof(Global).Assembly);
         ResetStatics(typeof(UnityHost).Assembly);
+        Application.systemLanguage = SystemLanguage.English;
         var host = new GameHost(resourcesFolder ?? Path.Combine(AppContext.BaseDirectory, "Resources"), prefsFile ?? NewPrefsFile());
         host.Boot();
         return host;

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: Time, Debug, Application, Screen, SystemInfo, QualitySettings.
 using System;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -22,7 +23,8 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static SystemLanguage systemLanguage = SystemLanguage.English;
+        // The machine's language, from its UI culture (LANG=ko_KR.UTF-8: "Korean (South Korea)"); English if no value has its name.
+        public static SystemLanguage systemLanguage = Enum.TryParse(CultureInfo.CurrentUICulture.EnglishName.Split(' ')[0], out SystemLanguage language) ? language : SystemLanguage.English;
         public static int targetFrameRate = -1;
 
         public static void Quit() { UnityHost.QuitRequested = true; }

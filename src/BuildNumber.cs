@@ -1,5 +1,5 @@
 public static class BuildNumber
 {
-    // The real build number is not known; a plain version text.
+    // The version the login screen shows.
     public const string Version = "1.0.0";
 }

@@ -25,7 +25,7 @@ public class CWaitingWindow : CWindow
     }
 
     /// <summary>
-    /// The callers' bools have no meaning that can be read from them; they are not used.
+    /// Shows the indicator with the message; the three flags do not change it.
     /// </summary>
     public void Play(bool bOption1 = false, bool bOption2 = false, bool bOption3 = false, string textMessage = null)
     {

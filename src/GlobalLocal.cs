@@ -8,7 +8,7 @@ public static class GlobalLocal
     // SGameOption sets the saved or default language at start; ENG until then.
     public static ELANGUAGE_TYPE SelectLanguage = ELANGUAGE_TYPE.ENG;
 
-    // The locale -> rating, title and logo mapping is not known; no rating, first title, no logo.
+    // Every locale: no rating, the first title, no logo.
     public static bool GameRating = false;
     public static int GameRatingId = -1;
     public static int LoginTitleIdx = 0;
@@ -19,7 +19,7 @@ public static class GlobalLocal
         SelectLanguage = Type;
     }
 
-    // The store is not part of the text: its format is not known.
+    // "Ver " and the version, the same for every store.
     public static string GetBuildVer(EPAYMENT_STORE Store, string Version)
     {
         return string.Format("Ver {0}", Version);

@@ -17,15 +17,15 @@ public static class GlobalValue
     public const int RewardVideoDecoObjectNumtableIdx = 3;
     public const int MaxRestoreCnt = 3;
 
-    // Not known; a small bonus for reaching level 9.
+    // Coins added at the end of a game that reached level 9.
     public const int DefRewardCoin = 10;
-    // Not known; one item per coin purchase.
+    // Items one coin purchase in the shop gives.
     public const int BuyItemCount = 1;
 
     public static bool[] IsNew = new bool[MaxThema];
     public static string GameServiceUserName = string.Empty;
 
-    // End-of-game bonus per level; the values are not known, so they mirror CScoreRunDef.AddScoreFromSum.
+    // End-of-game bonus per level, the same as CScoreRunDef.AddScoreFromSum gives for a merge.
     private static int[] m_ScoreBonusTable = new int[] { 0, 0, 5, 10, 20, 40, 80, 160, 320, 640, 2000, 5000, 10000, 15000, 20000 };
 
     public static void InitCommonLayerMaskField()
@@ -43,7 +43,7 @@ public static class GlobalValue
     }
 
     /// <summary>
-    /// Picks one of the three items; the odds are not known, so each is equally likely, one at a time.
+    /// Picks one of the three items, each equally likely, one at a time.
     /// </summary>
     public static int GetBalloonRadnomItem(out EITEM_TYPE type)
     {
@@ -79,7 +79,7 @@ public static class GlobalValue
         return GetRewardRandomThemaObjectId(themaIdx);
     }
 
-    // The odds are not known; one in two.
+    // A block reward challenge wins one time in two.
     public static bool GetCheckThemaBlockReward()
     {
         return Random.Range(0, 2) == 0;

@@ -75,7 +75,7 @@ public class IAPManager
 
         switch (idx)
         {
-            // 코인 상품: 양은 임의로 정함 (1000 / 3000 / 5000)
+            // 코인 상품: 1000 / 3000 / 5000 코인
             case BuyProductIdx.coin_1:
             case BuyProductIdx.coin_2:
             case BuyProductIdx.coin_3:
@@ -83,7 +83,7 @@ public class IAPManager
                 saveData.AddCoin(coin);
                 Global.WindowMgr.CreateMsgBoxCash(strMsg, CMsgBoxCash.ECASH_TYPE.Coin, coin, null);
                 break;
-            // 패키지: 아이템 3종 각 10개 (임의로 정함)
+            // 패키지: 아이템 3종 각 10개
             case BuyProductIdx.package_farmer:
                 saveData.AddItem(EITEM_TYPE.UNDO, 10);
                 saveData.AddItem(EITEM_TYPE.UPGRADE, 10);

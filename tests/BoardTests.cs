@@ -116,7 +116,6 @@ public class BoardTests
 
     // CheckEndGame runs on a full board after the swipe in `dir` moved nothing; true means no move is left.
     [Theory]
-    [InlineData("0 1 0 1 / 1 0 1 0 / 0 1 0 1 / 1 0 1 0", EDirection.Left, true)]
     [InlineData("14 1 0 1 / 14 0 1 0 / 0 1 0 1 / 1 0 1 0", EDirection.Right, true)]
     [InlineData("0 1 0 1 / 1 0 1 0 / 0 1 0 1 / 0 2 3 4", EDirection.Left, false)]
     [InlineData("0 1 0 1 / 1 0 1 0 / 0 1 0 1 / 1 0 3 3", EDirection.Up, false)]

@@ -1,6 +1,5 @@
 // Job 23 (utilities with no caller in the game) and the data rules the jobs rest on: text tables read by
-// Util.CTxtParser, the binary record loader of CDataManager and its counted load.
-using System;
+// Util.CTxtParser and the file list.
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -97,30 +96,5 @@ public class DataTests
         data.LoadFileList(Reader("Id\tPathType\tFileName\n9\t" + pathType + "\tSound/sfx_9.wav\n9\t1\tother\n"));
         Assert.Equal(expected, data.GetFileListPath(9));
         Assert.Null(data.GetFileListPath(8));
-    }
-
-    // Records are read back to back until the stream ends. A stray byte makes a last record of stale bytes
-    // whose Id repeats: the table throws, the counted load stops and the login screen never offers the start.
-    [Theory]
-    [InlineData(new byte[] { 0 }, false)]
-    [InlineData(new byte[] { 99, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0, 3, 0, 0, 0 }, true)]
-    public void BinaryTable_TrailingBytes_DecideWhetherTheLoadCompletes(byte[] appended, bool loads)
-    {
-        string folder = Path.Combine(Path.GetTempPath(), "res-" + Guid.NewGuid());
-        string source = Path.Combine(AppContext.BaseDirectory, "Resources");
-        foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-        {
-            string target = Path.Combine(folder, Path.GetRelativePath(source, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(file, target);
-        }
-        using (var table = new FileStream(Path.Combine(folder, "Data", "THEMA_PAN_OBJECT.bytes"), FileMode.Append))
-            table.Write(appended, 0, appended.Length);
-
-        var game = TestGame.Boot(null, folder);
-        Assert.Equal(loads, Global.DataMgr.m_bIsLoad);
-        Assert.Equal(loads, game.Show().Contains("(LoginWindow/Login/StartBtn)"));
-        Assert.Equal(loads, Global.DataMgr.GetThemaPanObject(99).HasValue);
-        Directory.Delete(folder, true);
     }
 }

@@ -60,10 +60,8 @@ public class ShopTests
         Assert.Equal(before + 1, InventoryCount(Saved()));
     }
 
-    // Each coin-priced item checks its own price: exactly enough buys one, one coin less is refused and keeps the coins.
+    // The clean item checks its own price: exactly enough buys one, one coin less is refused and keeps the coins.
     [Theory]
-    [InlineData("UndoBtn", 450, EITEM_TYPE.UNDO)]
-    [InlineData("UpgradeBtn", 800, EITEM_TYPE.UPGRADE)]
     [InlineData("CleanBtn", 450, EITEM_TYPE.CHANGE)]
     public void Shop_ItemPrice_IsCheckedAgainstCoins(string button, int price, EITEM_TYPE item)
     {

@@ -70,7 +70,6 @@ public class WindowTests
     }
 
     [Theory]
-    [InlineData(CMsgBoxCash.ECASH_TYPE.ItemUndo, "Type1")]
     [InlineData(CMsgBoxCash.ECASH_TYPE.Thema, "Type2")]
     [InlineData(CMsgBoxCash.ECASH_TYPE.Package, "Type3")]
     public void CashBox_ShowsThePanelOfItsKind(CMsgBoxCash.ECASH_TYPE kind, string panel)

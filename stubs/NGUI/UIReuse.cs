@@ -13,27 +13,23 @@ public abstract class UIReuseScrollViewCell : MonoBehaviour
 }
 
 /// Holds the items; UpdateAllCellData makes one cell per item (a child copy of m_CellPrefab named
-/// <prefab name><index>, or what the InitData delegate returns) and passes each cell its item.
+/// <prefab name><index>) and passes each cell its item.
 public class UIReuseGrid : MonoBehaviour
 {
     public GameObject m_CellPrefab;
 
-    System.Func<GameObject> m_CreateCell;
     List<IReuseCellData> m_Datas = new List<IReuseCellData>();
     List<UIReuseScrollViewCell> m_Cells = new List<UIReuseScrollViewCell>();
 
     public void InitData(System.Func<GameObject> createCell = null)
     {
-        m_CreateCell = createCell;
         m_Datas.Clear();
     }
 
-    public void AddItem(IReuseCellData data, bool update = false)
+    public void AddItem(IReuseCellData data)
     {
         data.Index = m_Datas.Count;
         m_Datas.Add(data);
-        if (update)
-            UpdateAllCellData();
     }
 
     public void UpdateAllCellData()
@@ -42,7 +38,7 @@ public class UIReuseGrid : MonoBehaviour
         {
             if (i == m_Cells.Count)
             {
-                GameObject go = m_CreateCell != null ? m_CreateCell() : NGUITools.AddChild(gameObject, m_CellPrefab);
+                GameObject go = NGUITools.AddChild(gameObject, m_CellPrefab);
                 go.name += i;
                 m_Cells.Add(go.GetComponent<UIReuseScrollViewCell>());
             }

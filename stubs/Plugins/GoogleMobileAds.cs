@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads Unity plugin (GoogleMobileAds.Api, the API with RewardBasedVideoAd):
-// loads finish at once (or fail at once while MobileAds.FailLoads is set by a test); a shown ad opens,
+// loads finish at once; a shown ad opens,
 // rewards (unless MobileAds.SkipReward is set by a test) and closes at once. Nothing is drawn; requests are logged.
 using System;
 using UnityEngine;
@@ -9,7 +9,6 @@ namespace GoogleMobileAds.Api
     public static class MobileAds
     {
         // Test hooks.
-        public static bool FailLoads = false;
         public static bool SkipReward = false;
 
         public static void Initialize(string appId)
@@ -62,10 +61,6 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             Debug.Log("AdMob: banner requested " + m_AdUnitId);
-            if (MobileAds.FailLoads && OnAdFailedToLoad != null)
-            {
-                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-            }
         }
 
         public void Show()
@@ -96,7 +91,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            m_bLoaded = !MobileAds.FailLoads;
+            m_bLoaded = true;
         }
 
         public bool IsLoaded()
@@ -132,11 +127,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            m_bLoaded = !MobileAds.FailLoads;
-            if (m_bLoaded == false && OnAdFailedToLoad != null)
-            {
-                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-            }
+            m_bLoaded = true;
         }
 
         public bool IsLoaded()

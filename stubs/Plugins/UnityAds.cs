@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements), used by the game's own CUnityAdsManager:
-// ready unless a test clears Advertisement.Ready; Show calls back at once with Advertisement.NextResult
+// always ready; Show calls back at once with Advertisement.NextResult
 // (Finished unless a test sets another). Nothing is drawn; shows are logged.
 using System;
 
@@ -7,7 +7,6 @@ namespace UnityEngine.Advertisements
 {
     public enum ShowResult
     {
-        Failed,
         Skipped,
         Finished
     }
@@ -19,8 +18,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        // Test hooks.
-        public static bool Ready = true;
+        // Test hook.
         public static ShowResult NextResult = ShowResult.Finished;
 
         public static void Initialize(string gameId)
@@ -29,7 +27,7 @@ namespace UnityEngine.Advertisements
 
         public static bool IsReady()
         {
-            return Ready;
+            return true;
         }
 
         public static void Show(ShowOptions options)

@@ -38,8 +38,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return m_InstanceId; }
 
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
         // Deferred to the end of the frame (UnityHost.Step), then OnDisable/OnDestroy, children too.
         public static void Destroy(Object obj) { UnityHost.DestroyLater(obj); }
 

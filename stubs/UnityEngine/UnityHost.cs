@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: the player's frame loop, lifecycle and object registry, driven by the host
-// (start/ and tests/). See CONTRACTS: Step, Run, Pause, Quit, RegisterScene, Roots.
+// (start/ and tests/) through Step, Run, Pause, Quit, RegisterScene, Roots.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -16,7 +16,6 @@ public class CCollectionWindow : CWindow
             data.ThemaIndex = i;
             m_Grid.AddItem(data);
         }
-        m_Grid.UpdateAllCellData();
     }
 
     public override void OnActive(bool bActive)

@@ -164,9 +164,8 @@ public class CBackupPan
     }
 
     /// <summary>
-    /// Returns true when none of the listed directions shifts a tile. dir names the direction just
-    /// tried, and that one is skipped, except in the DOWN and UP cases, which test DOWN and UP
-    /// themselves instead of RIGHT or LEFT. Call CopyBackupPan first. Checks run in sequence on the
+    /// Returns true when none of the listed directions shifts or merges a tile. dir names the
+    /// direction just tried, and that one is skipped. Call CopyBackupPan first. Checks run in sequence on the
     /// same scratch board, so a check only sees the board as earlier checks left it. An unlisted
     /// direction returns false.
     /// </summary>
@@ -187,12 +186,12 @@ public class CBackupPan
             case EDirection.EDIR_DOWN:
                     if (MoveLeft()) return false;
                 if (MoveRight()) return false;
-                if (MoveDown()) return false;
+                if (MoveUp()) return false;
                 return true;
             case EDirection.EDIR_UP:
                     if (MoveLeft()) return false;
                 if (MoveRight()) return false;
-                if (MoveUp()) return false;
+                if (MoveDown()) return false;
                 return true;
             case EDirection.EDIR_NONE:
                     if (MoveRight()) return false;
@@ -208,8 +207,7 @@ public class CBackupPan
     /// <summary>
     /// First pass: for each tile, merge it with the next tile of equal value across any gaps by
     /// raising its index by one and clearing the partner. Tiles already at clearNumIndex never
-    /// merge. Second pass: slide tiles into empty cells. Only the slide sets bMove, so a merge with
-    /// no gap to fill afterwards does not count as a move.
+    /// merge. Second pass: slide tiles into empty cells. A merge or a slide sets bMove.
     /// </summary>
     private bool MoveLeft()
     {
@@ -234,6 +232,7 @@ public class CBackupPan
 
                         backupPan[y, x]++;
                         backupPan[y, sub] = GlobalValue.INVALID_VALUE;
+                        bMove = true;
                         break;
                     }
                     else if (backupPan[y, sub] == GlobalValue.INVALID_VALUE)
@@ -294,6 +293,7 @@ public class CBackupPan
 
                         backupPan[y, x]++;
                         backupPan[y, sub] = GlobalValue.INVALID_VALUE;
+                        bMove = true;
                         break;
                     }
                     else if (backupPan[y, sub] == GlobalValue.INVALID_VALUE)
@@ -352,6 +352,7 @@ public class CBackupPan
 
                         backupPan[y, x]++;
                         backupPan[sub, x] = GlobalValue.INVALID_VALUE;
+                        bMove = true;
                         break;
                     }
                     else if (backupPan[sub, x] == GlobalValue.INVALID_VALUE)
@@ -411,6 +412,7 @@ public class CBackupPan
 
                         backupPan[y, x]++;
                         backupPan[sub, x] = GlobalValue.INVALID_VALUE;
+                        bMove = true;
                         break;
                     }
                     else if (backupPan[sub, x] == GlobalValue.INVALID_VALUE)

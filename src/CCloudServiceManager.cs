@@ -103,7 +103,7 @@ public class CCloudServiceManager : MonoBehaviour {
 
                 // 다른 계정으로 로그인해서 동기화옵션창 닫음
                 COptionWindow optionWindow = Global.WindowMgr.GetActiveWindow<COptionWindow>(EWINDOW_ID.EW_OPTION_WINDOW);
-                if (optionWindow.IsActive() == true) {
+                if (optionWindow != null && optionWindow.IsActive() == true) {
                     optionWindow.CloseSyncCloud();
                 }
                 
@@ -116,6 +116,7 @@ public class CCloudServiceManager : MonoBehaviour {
     // 최신데이터로 교체하기
     private void ChangNewData(string[] _changedKeys, bool forceChange, bool Initial) {
         if (_changedKeys != null) {
+            bool changed = false;
             foreach (string CK in _changedKeys) {
 
                 // 게임 정보
@@ -124,11 +125,13 @@ public class CCloudServiceManager : MonoBehaviour {
                     UserSaveData userData = new UserSaveData();
                     try {
                         BinaryFormatter bf = new BinaryFormatter();
+                        bf.Binder = new UserSaveData.SaveDataBinder();
                         byte[] bytes = Convert.FromBase64String(newDataThema);
                         MemoryStream ms = new MemoryStream(bytes);
                         userData = (UserSaveData)bf.Deserialize(ms);
 
                         ChangeUserData(userData, forceChange);
+                        changed = true;
 
                     } catch (System.Exception ex) {
                         UnityEngine.Debug.LogFormat("error Sync msg:{0}", ex.Message);
@@ -147,11 +150,13 @@ public class CCloudServiceManager : MonoBehaviour {
                     UserSaveDataThemaStep userData = new UserSaveDataThemaStep();
                     try {
                         BinaryFormatter bf = new BinaryFormatter();
+                        bf.Binder = new UserSaveData.SaveDataBinder();
                         byte[] bytes = Convert.FromBase64String(newDataThema);
                         MemoryStream ms = new MemoryStream(bytes);
                         userData = (UserSaveDataThemaStep)bf.Deserialize(ms);
 
                         ChangeUserDataThemaStep(userData, forceChange);
+                        changed = true;
 
                     } catch (System.Exception ex) {
                         UnityEngine.Debug.LogFormat("error Sync msg:{0}", ex.Message);
@@ -161,8 +166,11 @@ public class CCloudServiceManager : MonoBehaviour {
                 }
             }
 
-            Global.WindowMgr.UpdateCloudServiceFromWindowUI(false);
-            Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(215u), EMSG_BOX_STYLE.EMSGBOX_STYLE_OK);
+            // A value that could not be read is only logged; the box says restored only when one was taken in.
+            if (changed) {
+                Global.WindowMgr.UpdateCloudServiceFromWindowUI(false);
+                Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(215u), EMSG_BOX_STYLE.EMSGBOX_STYLE_OK);
+            }
         }
     }
 

@@ -94,11 +94,14 @@ public class CDataManager
     }
 
     /// <summary>
-    /// Only the text-table dictionaries are emptied here; the four binary tables keep their
-    /// entries, so a second load into them would hit duplicate keys in Add.
+    /// Empties every table, so a second load starts from nothing.
     /// </summary>
     public void Clear()
     {
+        m_ThemaPanObject.Clear();
+        m_ThemaObject.Clear();
+        m_ThemaPage.Clear();
+        m_Reward.Clear();
         m_FileList.Clear();
         m_AtlasFileList.Clear();
         m_InterFaceTextList.Clear();
@@ -351,9 +354,8 @@ public class CDataManager
             if (Extension)
                 return data.FileName;
 
-            // With Extension false this returns Path.GetFileName, which drops the directory part
-            // but keeps the extension.
-            return Path.GetFileName(data.FileName);
+            // With Extension false the directory part and the extension are dropped.
+            return Path.GetFileNameWithoutExtension(data.FileName);
         }
         return null;
     }
@@ -492,9 +494,8 @@ public class CDataManager
         if (data.Value.Type != (ushort)ERESOURCE_TEX_PATH.UI_ATLAS)
             return false;
 
-        // The atlas is reloaded only when its name differs from the table entry; a null current
-        // atlas throws here.
-        if (sprite.atlas.name != data.Value.AtlasPrefab)
+        // The atlas is loaded when the sprite has none or its name differs from the table entry.
+        if (sprite.atlas == null || sprite.atlas.name != data.Value.AtlasPrefab)
         {
             sprite.atlas = Global.ResMgr.LoadUIAtlas(data.Value.AtlasPrefab);
         }

@@ -178,7 +178,7 @@ public class DynamicPrefabPool
             if (Time.time > TimeOfLastCull + CullDelay)
             {
                 TimeOfLastCull = Time.time;
-                for (int i = CullAbove; i <= Pool.Count; ++i)
+                for (int i = Pool.Count; i > CullAbove; --i)
                 {
                     GameObject.Destroy(Pool.Pop());
                 }

@@ -503,7 +503,7 @@ public struct SGameOption
             {
                 list.Add(new ScreenSize(2880, 1440));
             }
-            if (ResolutionWidthDEF >= 1920)
+            if (ResolutionWidthDEF >= 2160)
             {
                 list.Add(new ScreenSize(2160, 1080));
             }
@@ -555,9 +555,9 @@ public struct SGameOption
             {
                 list.Add(new ScreenSize(1680, 1050));
             }
-            if (ResolutionWidthDEF >= 1400)
+            if (ResolutionWidthDEF >= 1440)
             {
-                list.Add(new ScreenSize(1400, 900));
+                list.Add(new ScreenSize(1440, 900));
             }
             if (ResolutionWidthDEF >= 1280)
             {

@@ -365,7 +365,11 @@ public class UserSaveData
 
             if (ChangePage)
             {
-                Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.THEMA_WINDOW).UpdateDataCell();
+                CThemaWindow win = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.THEMA_WINDOW);
+                if (win != null)
+                {
+                    win.UpdateDataCell();
+                }
             }
             return true;
         }
@@ -514,6 +518,31 @@ public class UserSaveData
             return (int)obj;
         }
     }
+
+    /// <summary>
+    /// Lets the formatter build only the types that the two saves hold, for data read from the
+    /// cloud; any other type throws, and the caller's catch drops that value.
+    /// </summary>
+    public sealed class SaveDataBinder : System.Runtime.Serialization.SerializationBinder
+    {
+        static readonly HashSet<Type> s_Allowed = new HashSet<Type>
+        {
+            typeof(UserSaveData), typeof(UserSaveDataThemaStep), typeof(ItemTypeComparer), typeof(EITEM_TYPE),
+            typeof(List<int>), typeof(Dictionary<int, int>), typeof(Dictionary<EITEM_TYPE, int>),
+            typeof(Dictionary<int, List<int>>), typeof(Dictionary<int, Dictionary<int, int>>),
+            typeof(KeyValuePair<int, int>), typeof(KeyValuePair<EITEM_TYPE, int>),
+            typeof(KeyValuePair<int, List<int>>), typeof(KeyValuePair<int, Dictionary<int, int>>),
+            EqualityComparer<int>.Default.GetType(), EqualityComparer<EITEM_TYPE>.Default.GetType(),
+        };
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (type != null && s_Allowed.Contains(type))
+                return type;
+            throw new System.Runtime.Serialization.SerializationException("Unexpected type in save data: " + typeName);
+        }
+    }
 }
 
 
@@ -618,20 +647,23 @@ public class UserDataManager
                 mUserSaveData = (UserSaveData)bf.Deserialize(ms);
                 mUserSaveData.LoadCheckData();
 
-                if (string.IsNullOrEmpty(mUserSaveData.ADinterstitialTime) == false)
+                // An ad time that no longer parses (e.g. saved under another locale) is skipped,
+                // not taken as a corrupt save.
+                DateTime time;
+                if (System.DateTime.TryParse(mUserSaveData.ADinterstitialTime, out time))
                 {
-                    Last_AD_interstitial_Time = System.DateTime.Parse(mUserSaveData.ADinterstitialTime);
+                    Last_AD_interstitial_Time = time;
                 }
 
-                if (string.IsNullOrEmpty(mUserSaveData.ADinterstitialTimePause) == false)
+                if (System.DateTime.TryParse(mUserSaveData.ADinterstitialTimePause, out time))
                 {
-                    Last_AD_interstitial_TimePause = System.DateTime.Parse(mUserSaveData.ADinterstitialTimePause);
+                    Last_AD_interstitial_TimePause = time;
                 }
                 
 
-                if (string.IsNullOrEmpty(mUserSaveData.ADrewardVideoTime) == false)
+                if (System.DateTime.TryParse(mUserSaveData.ADrewardVideoTime, out time))
                 {
-                    Last_AD_rewardVideo_Time = System.DateTime.Parse(mUserSaveData.ADrewardVideoTime);
+                    Last_AD_rewardVideo_Time = time;
                 }
             }
             catch (Exception e)
@@ -864,6 +896,7 @@ public class UserDataManager
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new UserSaveData.SaveDataBinder();
                 byte[] base64ToByte = System.Convert.FromBase64String(cloudDataBase64);
                 // string base64 to byte[]
                 MemoryStream ms = new MemoryStream(base64ToByte);
@@ -889,6 +922,7 @@ public class UserDataManager
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new UserSaveData.SaveDataBinder();
                 byte[] base64ToByte = System.Convert.FromBase64String(cloudDataThemaStepBase64);
                 // string base64 to byte[]
                 MemoryStream ms = new MemoryStream(base64ToByte);

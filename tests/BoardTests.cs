@@ -114,12 +114,14 @@ public class BoardTests
         Assert.Equal(score, Global.PanMgr.Score);
     }
 
-    // CheckEndGame runs on a full board after the swipe in `dir` moved nothing; true means no move is left.
+    // CheckEndGame runs after the swipe in `dir` moved nothing; true means no move is left. A merge with no slide after it is a move.
     [Theory]
     [InlineData("14 1 0 1 / 14 0 1 0 / 0 1 0 1 / 1 0 1 0", EDirection.Right, true)]
     [InlineData("0 1 0 1 / 1 0 1 0 / 0 1 0 1 / 0 2 3 4", EDirection.Left, false)]
     [InlineData("0 1 0 1 / 1 0 1 0 / 0 1 0 1 / 1 0 3 3", EDirection.Up, false)]
     [InlineData("0 1 0 1 / 1 0 1 0 / 3 3 0 1 / 1 0 1 0", EDirection.Down, false)]
+    [InlineData(". . . . / 0 1 0 1 / 1 0 1 0 / 0 1 0 1", EDirection.Down, false)]
+    [InlineData("0 1 0 1 / 1 0 1 0 / 0 1 0 1 / 0 2 3 4", EDirection.Down, false)]
     [InlineData("5 5 0 1 / 1 0 1 0 / 0 1 0 1 / 1 0 1 0", EDirection.None, false)]
     [InlineData("0 1 0 1 / 1 0 1 0 / 0 1 0 1 / 1 0 1 0", EDirection.None, true)]
     public void CheckEndGameFindsAnyMoveLeft(string board, EDirection dir, bool over)

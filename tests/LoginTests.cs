@@ -11,13 +11,21 @@ public class LoginTests
     [Fact]
     public void Boot_ShowsLoginPanelWithVersionAfterTablesLoad()
     {
-        string screen = TestGame.Boot().Show();
+        var game = TestGame.Boot();
+        string screen = game.Show();
 
         Assert.True(Global.DataMgr.m_bIsLoad);
         Assert.Contains("Version: Ver 1.0.0", screen);
         Assert.Contains("(LoginWindow/Login/StartBtn)", screen);
         Assert.Contains("Label: Touch Screen", screen);
         Assert.DoesNotContain("[TOSWindow]", screen);
+
+        // A second load of the tables completes and holds each row once.
+        bool loaded = false;
+        Global.DataMgr.LoadAsset(() => loaded = true);
+        game.Command("wait 0.1");
+        Assert.True(loaded && Global.DataMgr.m_bIsLoad);
+        Assert.Equal(11, Global.DataMgr.GetThemaPageMax());
     }
 
     [Theory]

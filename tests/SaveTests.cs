@@ -19,6 +19,8 @@ public class SaveTests
         string before = game.Command("swipe left");
         Global.userDataMgr.userSaveData.Coin = 321;
         Global.userDataMgr.userSaveData.Items[EITEM_TYPE.UNDO] = 2;
+        // An ad time written under another locale does not make the save count as corrupt.
+        Global.userDataMgr.userSaveData.ADrewardVideoTime = "2026. 12. 13. 오후 11:00:00";
         game.Command(leave);
 
         string after = TestGame.Play(prefs).Show();

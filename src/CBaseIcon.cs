@@ -332,7 +332,7 @@ public abstract class CBaseIcon : MonoBehaviour
 
             //중간 Sprite
             case ESPRITE.Center_1:
-                m_SpriteList[(int)Type] = CreateUISprite(GlobalUtill.IconSpriteName[(int)Type], m_Width, m_Height, m_Depth + 10, UIWidget.Pivot.TopLeft, true);
+                m_SpriteList[(int)Type] = CreateUISprite(GlobalUtill.IconSpriteName[(int)Type], m_Width, m_Height, m_Depth + 11, UIWidget.Pivot.TopLeft, true);
                 if (null == m_SpriteList[(int)Type])
                     return false;
 

@@ -38,8 +38,7 @@ public class CDecoControl : MonoBehaviour
     {
         if (model != null)
         {
-            Global.DynamicPoolMgr.Despawn(model.gameObject);
-            model = null;
+            DespawnModel();
             imgaeNumTableIdx = GlobalValue.INVALID_VALUE;
         }
 

@@ -43,8 +43,8 @@ public class CIconThema : MonoBehaviour {
 		ThemaObjectId = themaObjId;
 
 		// Locked while the object's Point is below the pan's Star1 threshold, e.g. Star1 10 and
-		// Point 8 gives a disabled button whatever buttonDisable says.
-		if (ThemaPanObj.Value.Star1 > ThemaObj.Value.Point) {
+		// Point 8 gives a disabled button whatever buttonDisable says; also locked without data.
+		if (ThemaPanObj == null || ThemaObj == null || ThemaPanObj.Value.Star1 > ThemaObj.Value.Point) {
 			Btn.enabled = false;
 			Btn.SetState (UIButtonColor.State.Disabled, true);
 		} else {

@@ -102,6 +102,8 @@ public class CMsgBoxBlockReward : CWindow
     /// </summary>
     public void OnGotoThemaMission()
     {
+		SetActiveWindow(false);
+
 		CMainMenuWindow window = Global.WindowMgr.GetActiveWindow<CMainMenuWindow>(EWINDOW_ID.WINDOW_MAIN);
 		if (null != window) {
 			window.OnBtnThema ();

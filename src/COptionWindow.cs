@@ -306,7 +306,7 @@ public class COptionWindow : CWindow
 			Global.WindowMgr.WaitingWindow.Stop();
 			if (success == true)
 			{
-				
+				StartProgressSignOut();
 			}
 			else
 			{
@@ -378,6 +378,7 @@ public class COptionWindow : CWindow
 		Global.CloudServiceMgr.Synchronise((ok) => {
 			if (ok == false)
 			{
+				IsLock = false;
 				Global.WindowMgr.WaitingWindow.Stop();
 				Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(217), EMSG_BOX_STYLE.EM_YESNO, null, null);
 			}

@@ -39,12 +39,14 @@ public class CSceneManager : MonoBehaviour
 
     /// <summary>
     /// Only the first instance registers as Global.SceneMgr. It starts in the login state,
-    /// EMAP.STARTING.
+    /// EMAP.STARTING. A later copy is switched off, so its Start never runs, and destroyed.
     /// </summary>
     private void Awake()
     {
         if(Global.SceneMgr != null)
         {
+            enabled = false;
+            Destroy(gameObject);
             return;
         }
         Global.SceneMgr = this;
@@ -435,7 +437,7 @@ public class CSceneManager : MonoBehaviour
     {
         UpdateShadowOption();
    
-        GameObject mainCamera = Camera.main.gameObject;
+        GameObject mainCamera = Camera.main != null ? Camera.main.gameObject : null;
         if(mainCamera != null)
         {
             //bloom
@@ -464,14 +466,16 @@ public class CSceneManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The callback is cleared after it runs, so each load fires it at most once.
+    /// The callback is cleared before it runs, so each load fires it at most once and a load it
+    /// starts keeps its own.
     /// </summary>
     public void EndCallBack()
     {
         if (m_EndCallback != null)
         {
-            m_EndCallback();
+            Action endCallback = m_EndCallback;
             m_EndCallback = null;
+            endCallback();
         }
     }
 

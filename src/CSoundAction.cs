@@ -174,8 +174,8 @@ public class CSoundAction : MonoBehaviour
     }
 
     /// <summary>
-    /// Tries a pending file name first, then resumes the clip already loaded. The argument is only
-    /// checked for emptiness and is not itself passed to PlayBGM.
+    /// Tries a pending file name first, then resumes the clip already loaded, then plays the
+    /// given file.
     /// </summary>
     public void RePlayBGM(string CurFiledSoundFileID)
     {
@@ -192,7 +192,7 @@ public class CSoundAction : MonoBehaviour
         }
         else if (!string.IsNullOrEmpty(CurFiledSoundFileID))
         {
-            PlayBGM(m_PlayBGMFileName);
+            PlayBGM(CurFiledSoundFileID);
         }
     }
 

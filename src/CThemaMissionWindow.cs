@@ -61,7 +61,7 @@ public class CThemaMissionWindow : CWindow
         {
             Left.gameObject.SetActive(false);
         }
-        else if(Right.gameObject.activeSelf == false)
+        if(Right.gameObject.activeSelf == false)
         {
             Right.gameObject.SetActive(true);
         }
@@ -84,7 +84,7 @@ public class CThemaMissionWindow : CWindow
         {
             Right.gameObject.SetActive(false);
         }
-        else if(Left.gameObject.activeSelf == false)
+        if(Left.gameObject.activeSelf == false)
         {
             Left.gameObject.SetActive(true);
         }
@@ -206,7 +206,7 @@ public class CThemaMissionWindow : CWindow
         {
             Selector.SetActive(true);         
             mSelectThemaPanIdx = GlobalValue.INVALID_VALUE;
-            LoadDataSelector(LoadThemaIdx, true);
+            LoadDataSelector(themaPage.Value.ThemaPageIdx, true);
         }
     }
 
@@ -318,7 +318,7 @@ public class CThemaMissionWindow : CWindow
     {
         SThemaPage? themaPage = Global.DataMgr.GetThemaPage(Global.userDataMgr.userSaveData.SelectThemaPanPageIdx);        
         int ThemaPageIdx = themaPage.Value.ThemaPageIdx;
-        Global.userDataMgr.userSaveData.ThemaPans[ThemaPageIdx][selectThemaPanIdx] = GlobalValue.INVALID_VALUE;
+        Global.userDataMgr.userSaveData.ThemaPans[Global.userDataMgr.userSaveData.SelectThemaPanPageIdx][selectThemaPanIdx] = GlobalValue.INVALID_VALUE;
         
         // 인벤토리에 이미 있는 것인가
         if( Global.userDataMgr.userSaveData.Inventory[ThemaPageIdx].ContainsKey(themaObjectId))

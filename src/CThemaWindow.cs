@@ -31,12 +31,13 @@ public class CThemaWindow : CWindow
         {
             OpenUI = false;
             tweenPos.transform.localPosition = defFrom;
+            OnEndTweenPos();
         }
     }
 
     public void OnBtnSelectThema()
     {
-        if (defFrom.x == 0) // 좌측 셀렉트 UI 표출 개선
+        if (defFrom == defTo) // 좌측 셀렉트 UI 표출 개선
         {
             defFrom = tweenPos.transform.localPosition;
             defTo = defFrom;

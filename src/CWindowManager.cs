@@ -970,9 +970,9 @@ public class CWindowManager
 
             Global.WindowMgr.Win_Root.m_UICamera.eventReceiverMask = 0;
         }
-        else
+        else if (m_BackupLayerMask != 0)
         {
-            // Unblocking without a prior block sets the mask to 0, which blocks all events.
+            // Unblocking without a prior block leaves the mask as it is.
             Global.WindowMgr.Win_Root.m_UICamera.eventReceiverMask = m_BackupLayerMask;
             m_BackupLayerMask = 0;
         }

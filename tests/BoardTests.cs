@@ -30,6 +30,17 @@ public class BoardTests
         Board.AssertMovedTo(". . 1 2 / . . . 3 / . . . . / . . . .", Board.Shown(game.Command("swipe right")));
     }
 
+    // A piece above level 11 carries one effect: a move returns the old model's effect to its pool, so a reused model gets one.
+    [Fact]
+    public void HighPieceKeepsOneEffectAsItMoves()
+    {
+        var game = TestGame.Play();
+        Board.Set("12 . . . / . . . . / . . . . / . . . .");
+        game.Command("swipe right");
+        var model = Global.PanMgr.pans[0][3].decoControl.model.transform;
+        Assert.Equal(1, Enumerable.Range(0, model.childCount).Count(i => model.GetChild(i).name == "FX_eff"));
+    }
+
     // A swipe that only merges holds input until its merge has ended: a quick second swipe is dropped.
     [Fact]
     public void MergeOnlySwipeHoldsInputUntilItsTurnEnds()

@@ -41,6 +41,7 @@ public class OptionTests
         Assert.DoesNotContain("[OptionWindow]", screen);
 
         Global.userDataMgr.userSaveData.Coin = 300;
+        game.Command("click ThemaWindow/Slide/OpenBtn");
         screen = SignIn(game);
         Assert.Contains("Label: Google Play: Local Player", screen);
         Assert.Contains("(OptionWindow/LogoutBtn)", screen);
@@ -51,6 +52,7 @@ public class OptionTests
         Assert.Contains("[PlayGameWindow]", screen);
         Assert.DoesNotContain("[OptionWindow]", screen);
         Assert.DoesNotContain("GPGBtn", screen);
+        Assert.False(Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.THEMA_WINDOW).BG.activeSelf);
         Assert.False(NPBinding.GameServices.LocalUser.IsAuthenticated);
         Assert.Contains("(OptionWindow/SigninBtn)\n", game.Command("click PlayGameWindow/ModeDef/OptionBtn"));
     }

@@ -31,6 +31,13 @@ public class RewardTests
         screen = game.Command("click MsgBoxBlockReward/OK");
         Assert.DoesNotContain("[MsgBoxBlockReward]", screen);
         Assert.NotEqual(board, Board.Shown(game.Command("swipe right")));
+
+        // The next one goes to the mission; both boxes leave the box count.
+        Board.Set(". 9 9 . / . . . . / . . . . / . . . .");
+        game.Command("swipe left");
+        screen = game.Command("click MsgBoxBlockReward/MissionBtn");
+        Assert.Contains("[ThemaMissionWindow]", screen);
+        Assert.Equal(0, Global.WindowMgr.GetPopupCount());
     }
 
     // Challenge: a watched video draws a second object (seed 1) or fails (seed 0); an unwatched one says so.

@@ -95,6 +95,11 @@ public class ThemaTests
         Assert.Contains("(ThemaMissionWindow/Selector/Icon1)", screen);
         Assert.Equal(2, Data.Inventory[0].Values.Sum());
         Assert.Equal(-1, Data.ThemaPans[0][0]);
+
+        // An owned object that the tables do not know is shown, and cannot be picked.
+        Data.AddThemaObject(0, 999);
+        screen = game.Command("click ThemaMissionWindow/Slot1");
+        Assert.Contains("(ThemaMissionWindow/Selector/Icon2) off", screen);
     }
 
     [Fact]

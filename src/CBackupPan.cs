@@ -165,9 +165,9 @@ public class CBackupPan
 
     /// <summary>
     /// Returns true when none of the listed directions shifts or merges a tile. dir names the
-    /// direction just tried, and that one is skipped. Call CopyBackupPan first. Checks run in sequence on the
-    /// same scratch board, so a check only sees the board as earlier checks left it. An unlisted
-    /// direction returns false.
+    /// direction just tried, and that one is skipped. Call CopyBackupPan first. Checks run in
+    /// sequence on the same scratch board, so a check only sees the board as earlier checks left
+    /// it. An unlisted direction returns false.
     /// </summary>
     public bool CheckEndGame(EDirection dir)
     {
